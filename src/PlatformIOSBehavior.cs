@@ -1,0 +1,5 @@
+using Norvitia;
+
+public class PlatformIOSBehavior : NorvitiaPlatformMonobehavior 
+{
+}
