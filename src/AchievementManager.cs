@@ -125,7 +125,7 @@ public class AchievementManager
 
     public bool IsAchievementObtained(int index)
     {
-        return false;
+        return db.achievements[index].obtained;
     }
 
     public void SetupAchs()

@@ -44,6 +44,20 @@ public class NorvitiaNetwork : MonoBehaviour
 	public void Awake()
 	{
 		DontDestroyOnLoad(gameObject);
+		EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClickedEvent;
+	}
+
+	void OnDestroy()
+	{
+		EtceteraAndroidManager.alertButtonClickedEvent -= alertButtonClickedEvent;
+	}
+
+	void alertButtonClickedEvent(string text)
+	{
+		if (text == "Yes")
+			OpenPromoURL();
+		else if (text == MESSAGEBOX_ASKRATE_BUTTON_YES || text == MESSAGEBOX_ASKRATE_BUTTON_NO || text == MESSAGEBOX_ASKRATE_BUTTON_LATER)
+			MessageBoxAskRateAnswered(text);
 	}
 
 

@@ -83,7 +83,7 @@ public class PlatformAmazonBehavior : NorvitiaPlatformMonobehavior
 	public void itemDataRequestFinishedEventAmazon( List<string> msg, List<AmazonItem> receipts )
 	{
 		fetchedProducts = true;
-		if (state == PurchaseState.Idle) // Purchase
+		if (state == PurchaseState.Purchasing) // Purchase
 		{
 			Invoke("DelayedPurchase", 0.5f);
 		}

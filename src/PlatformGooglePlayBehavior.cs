@@ -82,7 +82,7 @@ public class PlatformGooglePlayBehavior : NorvitiaPlatformMonobehavior
 	
 	void billingNotSupportedEvent( string error )
 	{
-		if (state == PurchaseState.Idle) // Purchase
+		if (state == PurchaseState.Purchasing) // Purchase
 		{
 			EtceteraAndroid.showAlert("Purchase error", "An error occured: Billing is not supported. The purchase was not successful.", "OK");
 		}
@@ -100,7 +100,7 @@ public class PlatformGooglePlayBehavior : NorvitiaPlatformMonobehavior
 		Prime31.Utils.logObject( purchases );
 		Prime31.Utils.logObject( skus );
 
-		if (state == PurchaseState.Idle) // Purchase
+		if (state == PurchaseState.Purchasing) // Purchase
 		{
 			GoogleIAB.purchaseProduct( appendProductID + Globals.sp.playScreenBehavior.TheStoreItemsBehaviour.TheStoreCoinsBehaviour.GetSelectedItem() );
 		}
@@ -116,7 +116,7 @@ public class PlatformGooglePlayBehavior : NorvitiaPlatformMonobehavior
 	{
 		Debug.Log( "queryInventoryFailedEvent: " + error );
 
-		if (state == PurchaseState.Idle) // Purchase
+		if (state == PurchaseState.Purchasing) // Purchase
 		{
 			EtceteraAndroid.showAlert(string.Empty, "Purchase failed.", "OK");
 		}
@@ -136,7 +136,7 @@ public class PlatformGooglePlayBehavior : NorvitiaPlatformMonobehavior
 	{
 		Debug.Log( "purchaseSucceededEvent: " + purchase );
 
-		if (state == PurchaseState.Idle) // Purchase
+		if (state == PurchaseState.Purchasing) // Purchase
 		{
 			GoogleIAB.consumeProduct( purchase.productId );
 		}

@@ -304,6 +304,22 @@ public class PlayerGoalLevel
         return 1000;
     }
 
+    public int GetCurrentLevel()
+    {
+        return PlayerLevel;
+    }
+
+    /// <summary>
+    /// Goes up one level, which uses up one level's worth of goal progress, and returns the coin
+    /// reward for it.
+    /// </summary>
+    public int IncreaseLevel()
+    {
+        PlayerLevel++;
+        LevelProgress = Math.Max(0, LevelProgress - NUM_GOALS_PER_LEVEL);
+        return GetLevelCoinsReward();
+    }
+
     public Goal GetGoalFromList(List<Goal> theList, int theIndex)
     {
         // Returns null when the list is null or the index is at or past the end, so callers can

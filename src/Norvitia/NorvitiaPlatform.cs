@@ -7,7 +7,7 @@ namespace Norvitia
 {
 	public class NorvitiaPlatform
 	{
-		public enum PlatformType {iPhone = 0, iPad = 1, GooglePlay = 2, Amazon = 3, Samsung = 4, Nook = 5, PC = 6, MacAppStore = 7, Ouya = 8, None};
+		public enum PlatformType {iPhone = 0, iPad = 1, GooglePlay = 2, Amazon = 3, Samsung = 4, Nook = 5, PC = 6, MacAppStore = 7, Ouya = 8, None, IOS_MEGADEATH_JALVAZO};
 
 		#region platform variables
 

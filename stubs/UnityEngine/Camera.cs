@@ -1,0 +1,70 @@
+// Stand-in for UnityEngine.Camera and UnityEngine.Screen: a 960 x 640 screen and an orthographic
+// camera whose pixel size is the screen's (pixelWidth/pixelHeight are float, as in Unity 3/4).
+namespace UnityEngine
+{
+	public sealed class Camera : Behaviour
+	{
+		public float orthographicSize { get; set; } = 320f;
+		public bool orthographic { get; set; } = true;
+
+		public float pixelWidth
+		{
+			get { return Screen.width; }
+		}
+
+		public float pixelHeight
+		{
+			get { return Screen.height; }
+		}
+
+		// The first active camera tagged "MainCamera", else the first active camera.
+		public static Camera main
+		{
+			get
+			{
+				Camera first = null;
+				foreach (GameObject go in Engine.allObjects)
+				{
+					if (!go.activeInScene) continue;
+					Camera cam = go.GetComponent<Camera>();
+					if (cam == null || !cam.enabled) continue;
+					if (go.tag == "MainCamera") return cam;
+					if (first == null) first = cam;
+				}
+				return first;
+			}
+		}
+
+		public static Camera mainCamera
+		{
+			get { return main; }
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 p)
+		{
+			float unit = orthographicSize * 2f / pixelHeight;
+			Vector3 c = transform.position;
+			return new Vector3(c.x + (p.x - pixelWidth / 2f) * unit, c.y + (p.y - pixelHeight / 2f) * unit, c.z + p.z);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			float unit = orthographicSize * 2f / pixelHeight;
+			Vector3 c = transform.position;
+			return new Vector3((p.x - c.x) / unit + pixelWidth / 2f, (p.y - c.y) / unit + pixelHeight / 2f, p.z - c.z);
+		}
+	}
+
+	public static class Screen
+	{
+		public static int width
+		{
+			get { return 960; }
+		}
+
+		public static int height
+		{
+			get { return 640; }
+		}
+	}
+}

@@ -1,0 +1,233 @@
+// Stand-in for UnityEngine.GameObject: name, tag, layer, Unity 4 style activation
+// (`active`, SetActiveRecursively), componentList by type, SendMessage, GameObject.Find.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal List<Component> componentList = new List<Component>();
+		internal bool activeSelfFlag = true;
+		internal bool isPrefabAsset;
+		Transform trans;
+
+		public string tag = "Untagged";
+		public int layer;
+
+		public GameObject() : this("New Game Object")
+		{
+		}
+
+		public GameObject(string name)
+		{
+			this.name = name;
+			Engine.allObjects.Add(this);
+			trans = (Transform)Engine.CreateComponent(this, typeof(Transform));
+		}
+
+		public GameObject(string name, params Type[] components) : this(name)
+		{
+			foreach (Type t in components) AddComponent(t);
+		}
+
+		public Transform transform
+		{
+			get { return trans; }
+		}
+
+		public GameObject gameObject
+		{
+			get { return this; }
+		}
+
+		public bool activeSelf
+		{
+			get { return activeSelfFlag; }
+			internal set { activeSelfFlag = value; }
+		}
+
+		// The object and all its parents are active (asset roots count as active here).
+		public bool activeInHierarchy
+		{
+			get
+			{
+				for (Transform t = trans; t != null; t = t.parentTransform)
+				{
+					if (!t.gameObject.activeSelfFlag) return false;
+				}
+				return true;
+			}
+		}
+
+		// Active and part of the running scene (not a prefab asset, not wasDestroyed): only then
+		// do messages, Update, coroutines and triggers run.
+		internal bool activeInScene
+		{
+			get
+			{
+				if (wasDestroyed) return false;
+				Transform t = trans;
+				while (true)
+				{
+					if (!t.gameObject.activeSelfFlag) return false;
+					if (t.parentTransform == null) return !t.gameObject.isPrefabAsset;
+					t = t.parentTransform;
+				}
+			}
+		}
+
+		// Unity 4: the getter is activeInHierarchy, the setter is SetActive.
+		public bool active
+		{
+			get { return activeInHierarchy; }
+			set { SetActive(value); }
+		}
+
+		public void SetActive(bool value)
+		{
+			if (activeSelfFlag == value) return;
+			activeSelfFlag = value;
+			Engine.Sync(this);
+		}
+
+		public void SetActiveRecursively(bool state)
+		{
+			SetFlagRecursively(trans, state);
+			Engine.Sync(this);
+		}
+
+		static void SetFlagRecursively(Transform t, bool state)
+		{
+			t.gameObject.activeSelfFlag = state;
+			foreach (Transform child in t.childList.ToArray()) SetFlagRecursively(child, state);
+		}
+
+		public Collider collider
+		{
+			get { return GetComponent<Collider>(); }
+		}
+
+		public Camera camera
+		{
+			get { return GetComponent<Camera>(); }
+		}
+
+		public bool CompareTag(string tag)
+		{
+			return this.tag == tag;
+		}
+
+		// ---------------- componentList ----------------
+
+		public T GetComponent<T>()
+		{
+			foreach (Component c in componentList)
+			{
+				if (!c.wasDestroyed && c is T) return (T)(object)c;
+			}
+			return default(T);
+		}
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in componentList)
+			{
+				if (!c.wasDestroyed && type.IsInstanceOfType(c)) return c;
+			}
+			return null;
+		}
+
+		public T[] GetComponents<T>()
+		{
+			List<T> list = new List<T>();
+			foreach (Component c in componentList)
+			{
+				if (!c.wasDestroyed && c is T) list.Add((T)(object)c);
+			}
+			return list.ToArray();
+		}
+
+		public Component[] GetComponents(Type type)
+		{
+			List<Component> list = new List<Component>();
+			foreach (Component c in componentList)
+			{
+				if (!c.wasDestroyed && type.IsInstanceOfType(c)) list.Add(c);
+			}
+			return list.ToArray();
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			T[] all = GetComponentsInChildren<T>(false);
+			return all.Length > 0 ? all[0] : default(T);
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			return GetComponentsInChildren<T>(false);
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			List<T> list = new List<T>();
+			Collect(trans, includeInactive, list);
+			return list.ToArray();
+		}
+
+		static void Collect<T>(Transform t, bool includeInactive, List<T> list)
+		{
+			if (t.wasDestroyed || (!includeInactive && !t.gameObject.activeInHierarchy)) return;
+			foreach (Component c in t.gameObject.componentList)
+			{
+				if (!c.wasDestroyed && c is T) list.Add((T)(object)c);
+			}
+			foreach (Transform child in t.childList) Collect(child, includeInactive, list);
+		}
+
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)AddComponent(typeof(T));
+		}
+
+		public Component AddComponent(Type componentType)
+		{
+			Component c = Engine.CreateComponent(this, componentType);
+			Engine.SyncComponent(c);
+			return c;
+		}
+
+		// ---------------- messages ----------------
+
+		public void SendMessage(string methodName)
+		{
+			Engine.SendMessage(this, methodName, null, false);
+		}
+
+		public void SendMessage(string methodName, object value)
+		{
+			Engine.SendMessage(this, methodName, value, true);
+		}
+
+		// ---------------- statics ----------------
+
+		public static GameObject Find(string name)
+		{
+			foreach (GameObject go in Engine.allObjects)
+			{
+				if (go.name == name && go.activeInScene) return go;
+			}
+			return null;
+		}
+
+		public static GameObject FindWithTag(string tag)
+		{
+			foreach (GameObject go in Engine.allObjects)
+			{
+				if (go.tag == tag && go.activeInScene) return go;
+			}
+			return null;
+		}
+	}
+}
