@@ -237,6 +237,8 @@ public static class Scene
 		}
 		levelUpPanel.SetActiveRecursively(false);
 		p["RoundOver"].transform.localScale = Vector3.zero;
+		menu.spriteBarEmpty.atlas = Add<UIAtlas>(menu.spriteBarEmpty.gameObject);
+		menu.spriteBarEmpty.atlas.spriteList.Add(new UIAtlas.Sprite { name = menu.spriteBarEmpty.spriteName, outer = new Rect(0, 0, 400, 30) });
 	}
 
 	// ---------------- filling the inspector fields ----------------
