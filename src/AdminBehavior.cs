@@ -59,10 +59,7 @@ public class AdminBehavior : MonoBehaviour
 		prefabEquipForcefield2.SetActiveRecursively(false);
 
 		// BonusItemBehavior reads the current mode every frame, in the menus too.
-		if (Globals.sp.currentGameMode == null)
-		{
-			Globals.sp.currentGameMode = Globals.sp.gameModeNormal;
-		}
+		Globals.sp.currentGameMode = Globals.sp.gameModeNormal;
 	}
 
 	void Update()
@@ -127,8 +124,6 @@ public class AdminBehavior : MonoBehaviour
 	/// </summary>
 	private void RoundOver()
 	{
-		Globals.sp.audioManager.PlayGameOverMusic();
-
 		if (AddonManager.KillsBonus25Active)
 		{
 			AddonManager.KillsBonus25Active = false;
@@ -166,7 +161,8 @@ public class AdminBehavior : MonoBehaviour
 
 	/// <summary>
 	/// Counts a kill: the game's kill count, the lifetime count of the zombie's type or of burnt
-	/// zombies, and the mode's own count. zombie is null for kills granted by equipment.
+	/// zombies, and the mode's own count. zombie is null for kills granted by equipment or
+	/// upgrades.
 	/// </summary>
 	public void RegisterZombieKill(ZombieBehavior zombie, ZombieKillType killType, ZombieBehavior.ZombieType zombieType)
 	{
@@ -288,10 +284,7 @@ public class AdminBehavior : MonoBehaviour
 	private void ClearField()
 	{
 		Globals.sp.zombieEmitterBehavior.Clear(true);
-		if (railBehaviors != null)
-		{
-			BonusItemBehavior.EndCurrentBonusMode();
-		}
+		BonusItemBehavior.EndCurrentBonusMode();
 		Globals.sp.currentGameMode.DisableEquipmentBonus(Equipment.Type.ZBomb);
 		Globals.sp.tutorialBehaviour.Reset();
 		Globals.sp.audienceBehavior.StopCheering();
@@ -302,20 +295,16 @@ public class AdminBehavior : MonoBehaviour
 	// ---------------------------------------------------------------
 
 	/// <summary>
-	/// Unlocks (with its pop-up) every achievement of the list that is reached.
+	/// Unlocks (with its pop-up) every achievement of the list that is reached; RegisterAndShow
+	/// passes over the ones already obtained.
 	/// </summary>
 	private void CheckAchievements(List<ACH> achs)
 	{
-		AchievementManager manager = Globals.sp.achievementManager;
 		foreach (ACH ach in achs)
 		{
 			if (ach.IsReached())
 			{
-				int index = manager.GetAchievementIndex(ach.name);
-				if (index >= 0 && !manager.IsAchievementObtained(index))
-				{
-					manager.RegisterAndShow(index);
-				}
+				Globals.sp.achievementManager.RegisterAndShow(Globals.sp.achievementManager.GetAchievementIndex(ach.name));
 			}
 		}
 	}
@@ -327,6 +316,7 @@ public class AdminBehavior : MonoBehaviour
 
 	/// <summary>
 	/// After the play screen's tally of a game: the mode's achievements and the lifetime ones.
+	/// Only Arcade and Wave can be played (ModeSelectScreen).
 	/// </summary>
 	public void CheckAchievements_AfterGame()
 	{
@@ -337,16 +327,6 @@ public class AdminBehavior : MonoBehaviour
 				break;
 			case Globals.GameMode.Wave:
 				CheckAchievements_AfterGame_Wave();
-				break;
-			case Globals.GameMode.Crossing:
-				if (Globals.sp.currentGameMode.GetZombieWinner() == null)
-				{
-					Globals.sp.savegame.allGameStats.crossingModeHasBeaten = 1;
-				}
-				CheckAchievements_AfterGame_Crossing();
-				break;
-			case Globals.GameMode.Slaughter:
-				CheckAchievements_AfterGame_Slaughter();
 				break;
 		}
 

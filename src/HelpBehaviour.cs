@@ -15,19 +15,15 @@ public class HelpBehaviour : MonoBehaviour
 		// The panel's first position is the top of the text.
 		if (!hasTopPosition)
 		{
-			topPosition = DraggablePanelHelp.gameObject.transform.localPosition;
+			topPosition = DraggablePanelHelp.transform.localPosition;
 			hasTopPosition = true;
 		}
 
 		// Springs left from an earlier visit are removed so only the new one sets where the text
 		// rests.
-		SpringPanel[] springs = DraggablePanelHelp.GetComponents<SpringPanel>();
-		if (springs != null)
+		foreach (SpringPanel spring in DraggablePanelHelp.GetComponents<SpringPanel>())
 		{
-			foreach (SpringPanel spring in springs)
-			{
-				Destroy(spring);
-			}
+			Destroy(spring);
 		}
 
 		SpringPanel springTop = DraggablePanelHelp.gameObject.AddComponent(typeof(SpringPanel)) as SpringPanel;

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Norvitia;
 
@@ -9,8 +8,7 @@ using Norvitia;
 /// </summary>
 public class IngameButtonBehavior : MonoBehaviour
 {
-	[NonSerialized]
-	public bool isShowingPausePanel = false;
+	private bool isShowingPausePanel = false;
 
 	/// <summary>
 	/// Pauses a running round and shows the pause panel; pressed again it resumes.
@@ -44,11 +42,6 @@ public class IngameButtonBehavior : MonoBehaviour
 	/// </summary>
 	public void ButtonClickResume()
 	{
-		if (!isShowingPausePanel)
-		{
-			return;
-		}
-
 		HidePausePanel();
 		Globals.sp.UnPauseGame(false);
 	}
@@ -58,11 +51,6 @@ public class IngameButtonBehavior : MonoBehaviour
 	/// </summary>
 	public void ButtonClickQuit()
 	{
-		if (!isShowingPausePanel)
-		{
-			return;
-		}
-
 		HidePausePanel();
 		Globals.sp.UnPauseGame(false);
 		Globals.sp.adminBehavior.AbortCurrentGame(true);

@@ -69,8 +69,7 @@ public class ItemsSelectBehaviour : MonoBehaviour
 		for (int i = 0; i < tr.GetChildCount(); ++i)
 		{
 			Transform t = tr.GetChild(i);
-			UICheckbox checkbox = t.GetComponent<UICheckbox>();
-			if (checkbox != null && checkbox.isChecked)
+			if (t.GetComponent<UICheckbox>().isChecked)
 			{
 				type = Equipment.GetTypeFromString(t.GetComponent<EquipmentItemBehavior>().code);
 			}

@@ -39,8 +39,6 @@ public class RailBehavior : MonoBehaviour
 
 		trainBehavior = GameObject.Find("Train " + name.Substring("Rail ".Length)).GetComponent<TrainBehavior>();
 		isTrainReady = true;
-		isOnFire = false;
-		fireTimer.Stop();
 	}
 
 	void Update()
@@ -58,15 +56,8 @@ public class RailBehavior : MonoBehaviour
 	/// </summary>
 	public void MouseClickedRail(Vector2 position)
 	{
-		if (Globals.sp.adminBehavior.gameState != AdminBehavior.GameState.Gameplay || Globals.sp.gamePaused)
-		{
-			return;
-		}
-		if (!Globals.sp.currentGameMode.allowClickOnTracks)
-		{
-			return;
-		}
-		if (!isTrainReady || trainBehavior.state != TrainBehavior.TrainState.idle)
+		// The mode stops taps while the game is paused and once the round is over.
+		if (Globals.sp.adminBehavior.gameState != AdminBehavior.GameState.Gameplay || !Globals.sp.currentGameMode.allowClickOnTracks || !isTrainReady)
 		{
 			return;
 		}
@@ -115,7 +106,7 @@ public class RailBehavior : MonoBehaviour
 
 	public bool IsBurning()
 	{
-		return fireTimer.IsRunning() && !fireTimer.done;
+		return fireTimer.IsRunning();
 	}
 
 	private void SetColor(Color color)

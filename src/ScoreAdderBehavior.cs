@@ -46,23 +46,11 @@ public class ScoreAdderBehavior : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The score power-up: double score, three or four times with the ScoreBonus upgrade.
+	/// The score power-up: double score.
 	/// </summary>
 	public static void InitBonusMultiplier()
 	{
-		int level = Globals.sp.savegame.addonManager.GetUpgradeLevel(Upgrade.Type.ScoreBonus);
-		if (level == 3)
-		{
-			multiplier = 4f;
-		}
-		else if (level == 2 || level == 1)
-		{
-			multiplier = 3f;
-		}
-		else
-		{
-			multiplier = 2f;
-		}
+		multiplier = 2f;
 	}
 
 	public static void DeInitBonusMultiplier()

@@ -10,7 +10,7 @@ public class StoreCoinsBehaviour : MonoBehaviour
 	/// <summary>
 	/// Coins granted by pack1..pack4.
 	/// </summary>
-	public static readonly int[] PACK_COINS = new int[] { 10000, 30000, 75000, 200000 };
+	private static readonly int[] PACK_COINS = new int[] { 10000, 30000, 75000, 200000 };
 
 	public UILabel LabelPengs;
 	public UILabel[] LabelsPackCoins;

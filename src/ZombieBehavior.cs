@@ -88,7 +88,7 @@ public class ZombieBehavior : MonoBehaviour
 
 		Vector3 destination = Globals.sp.zombieEmitterBehavior.zombieDestination;
 		float distance = new Vector3(destination.x - trans.position.x, destination.y - trans.position.y, 0f).magnitude;
-		speed = distance / Mathf.Max(travelTime, 0.1f);
+		speed = distance / travelTime;
 
 		state = ZombieState.Walking;
 		gameObject.SetActiveRecursively(true);
@@ -234,9 +234,8 @@ public class ZombieBehavior : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Blown up with every other zombie when a zombie reaches the prize guarded by the force field.
-	/// The force field is not the player's kill: in wave mode the round then falls short of its
-	/// kills and fails at its summary.
+	/// Blown up with every other zombie when a zombie reaches the prize guarded by the force field;
+	/// not counted as a kill.
 	/// </summary>
 	public void DeathByForcefield()
 	{

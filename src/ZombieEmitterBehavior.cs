@@ -99,17 +99,14 @@ public class ZombieEmitterBehavior : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Puts a power-up pick-up on the field, in modes that have power-ups and while the round runs.
+	/// Puts a power-up pick-up on the field, in modes that have power-ups.
 	/// </summary>
 	public void ActivateBonusItem()
 	{
-		if (!Globals.sp.currentGameMode.AllowsBonusItem() || Globals.sp.currentGameMode.isFinished)
+		if (Globals.sp.currentGameMode.AllowsBonusItem())
 		{
-			return;
+			bonusItem.Activate();
 		}
-
-		bonusItem.currentlyActiveRef = bonusItemIndicator;
-		bonusItem.Activate();
 	}
 
 	/// <summary>
@@ -142,8 +139,8 @@ public class ZombieEmitterBehavior : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Empties the field: every zombie back into the pool, and with clearBonusItem the pick-up and
-	/// its indicator too.
+	/// Empties the field: every zombie back into the pool, the pick-up and its indicator too (the
+	/// callers always pass true).
 	/// </summary>
 	public void Clear(bool clearBonusItem)
 	{
@@ -152,11 +149,8 @@ public class ZombieEmitterBehavior : MonoBehaviour
 			z.Remove();
 		}
 
-		if (clearBonusItem)
-		{
-			bonusItem.Clear();
-			Globals.sp.adminBehavior.ReadyBonusItem = null;
-		}
+		bonusItem.Clear();
+		Globals.sp.adminBehavior.ReadyBonusItem = null;
 	}
 
 	/// <summary>
@@ -165,29 +159,19 @@ public class ZombieEmitterBehavior : MonoBehaviour
 	/// </summary>
 	public void DoFinishedStep1()
 	{
-		Globals.sp.adminBehavior.ReadyBonusItem = null;
 		bonusItem.DeactivateOnGameFinished();
 		BonusItemBehavior.EndCurrentBonusMode();
 	}
 
 	/// <summary>
-	/// A second later: with killZombies every zombie left leaves the field; otherwise they all
-	/// cheer with the winner.
+	/// A second later the zombies left on the field cheer with the winner (the caller passes
+	/// false).
 	/// </summary>
 	public void DoFinishedStep2(bool killZombies)
 	{
 		foreach (ZombieBehavior z in zombies)
 		{
-			if (z.state == ZombieBehavior.ZombieState.Dead)
-			{
-				continue;
-			}
-
-			if (killZombies)
-			{
-				z.DeathByPrize();
-			}
-			else
+			if (z.state != ZombieBehavior.ZombieState.Dead)
 			{
 				z.StartAnimWin();
 			}

@@ -36,15 +36,10 @@ namespace Norvitia
 		}
 
 		/// <summary>
-		/// The counter's value now; for an achievement without a counter 1 while its condition holds,
-		/// else 0.
+		/// The counter's value now (asked only of counter achievements).
 		/// </summary>
 		public int GetCurrentProgress()
 		{
-			if (condition != null)
-			{
-				return condition() ? 1 : 0;
-			}
 			return progress();
 		}
 

@@ -85,11 +85,7 @@ namespace Norvitia
 		/// </summary>
 		private static int WaveRoundWithoutBonus()
 		{
-			if (Globals.sp.gameMode != Globals.GameMode.Wave || Globals.sp.currentGameMode == null)
-			{
-				return 0;
-			}
-			if (!Globals.sp.savegame.currentGameStats.neverUsedBonus)
+			if (Globals.sp.gameMode != Globals.GameMode.Wave || !Globals.sp.savegame.currentGameStats.neverUsedBonus)
 			{
 				return 0;
 			}
@@ -102,7 +98,6 @@ namespace Norvitia
 		private static bool SlaughterRoundWon()
 		{
 			return Globals.sp.gameMode == Globals.GameMode.Slaughter &&
-				Globals.sp.currentGameMode != null &&
 				Globals.sp.currentGameMode.isFinished &&
 				Globals.sp.currentGameMode.GetZombieWinner() == null;
 		}

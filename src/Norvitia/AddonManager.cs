@@ -142,7 +142,7 @@ namespace Norvitia
 		public void ConsumeEquipment(Equipment.Type type)
 		{
 			Equipment e = GetEquipment(type);
-			if (e == null || e.count <= 0)
+			if (e.count <= 0)
 			{
 				return;
 			}

@@ -32,28 +32,16 @@ namespace Norvitia
 		/// </summary>
 		public bool neverUsedBonus = true;
 
-		AllGameStats allGameStats;
 		private int comboKills;
 
-		public CurrentGameStats(AllGameStats all)
-		{
-			allGameStats = all;
-		}
-
 		/// <summary>
-		/// Counts one train run's kills when the train stops. In slaughter mode it also keeps the
-		/// longest combo record.
+		/// Counts one train run's kills when the train stops.
 		/// </summary>
 		public void CountCombo(int count)
 		{
 			if (count >= MIN_COMBO)
 			{
 				comboKills += count - 1;
-			}
-
-			if (Globals.sp.gameMode == Globals.GameMode.Slaughter && count > allGameStats.slaughterModeLongestCombo)
-			{
-				allGameStats.slaughterModeLongestCombo = count;
 			}
 		}
 

@@ -57,62 +57,27 @@ namespace Norvitia
 		public GameModeBase gameModeNormal;
 		public GameModeBase gameModeWave;
 		public GameModeBase currentGameMode;
-		public GameMode gameMode = GameMode.None;
+		public GameMode gameMode;
 
 		public bool gamePaused;
 		public bool hasStartedMenuMusic;
 
-		private bool stoppedTime;
-		private float timeScaleBeforePause = 1f;
-
 		/// <summary>
-		/// Pauses the game. pauseGameplay also holds the current mode's gameplay (zombies and the
-		/// bonus timer); stopTime sets the time scale to 0, so scaled timers and tweens stand still.
-		/// The current mode is told either way, which stops taps on the tracks.
+		/// Pauses the game: time stands still and the current mode stops taps on the tracks. The
+		/// callers always pass (false, true).
 		/// </summary>
 		public void PauseGame(bool pauseGameplay, bool stopTime)
 		{
 			gamePaused = true;
-
-			if (stopTime && !stoppedTime)
-			{
-				timeScaleBeforePause = Time.timeScale;
-				Time.timeScale = 0f;
-				stoppedTime = true;
-			}
-
-			if (currentGameMode != null)
-			{
-				currentGameMode.OnGamePaused();
-				if (pauseGameplay)
-				{
-					currentGameMode.gameplayPaused = true;
-				}
-			}
+			Time.timeScale = 0f;
+			currentGameMode.OnGamePaused();
 		}
 
-		/// <summary>
-		/// Ends a pause: time runs again at the scale it had before, and the current mode is told.
-		/// resumeGameplay also releases the mode's gameplay pause; false leaves it as it is.
-		/// </summary>
 		public void UnPauseGame(bool resumeGameplay)
 		{
 			gamePaused = false;
-
-			if (stoppedTime)
-			{
-				Time.timeScale = timeScaleBeforePause;
-				stoppedTime = false;
-			}
-
-			if (currentGameMode != null)
-			{
-				currentGameMode.OnGameUnPaused();
-				if (resumeGameplay)
-				{
-					currentGameMode.gameplayPaused = false;
-				}
-			}
+			Time.timeScale = 1f;
+			currentGameMode.OnGameUnPaused();
 		}
 	}
 }

@@ -28,7 +28,7 @@ namespace Norvitia
 		public NorvitiaSave()
 		{
 			allGameStats = new AllGameStats(this);
-			currentGameStats = new CurrentGameStats(allGameStats);
+			currentGameStats = new CurrentGameStats();
 			addonManager = new AddonManager(this);
 			playerGoalLevel = new PlayerGoalLevel(this);
 
@@ -38,8 +38,8 @@ namespace Norvitia
 		}
 
 		/// <summary>
-		/// Writes everything, the options (which hold the coins) and, unless saveAchievements is
-		/// false, the achievement flags, then flushes PlayerPrefs.
+		/// Writes everything, the options (which hold the coins and flush PlayerPrefs) and, unless
+		/// saveAchievements is false, the achievement flags.
 		/// </summary>
 		public void Save(bool saveAchievements = true)
 		{
@@ -51,7 +51,6 @@ namespace Norvitia
 				Globals.sp.achievementManager.SaveAchievementData();
 			}
 			Globals.sp.options.Save();
-			PlayerPrefs.Save();
 		}
 
 		/// <summary>

@@ -75,7 +75,7 @@ namespace Norvitia
 			{
 				return 0f;
 			}
-			if (length <= 0f || seconds >= length)
+			if (seconds >= length)
 			{
 				return 1f;
 			}
@@ -96,50 +96,19 @@ namespace Norvitia
 		}
 
 		/// <summary>
-		/// The time as a clock, minutes and seconds ("2:05.3"). wholeSeconds leaves out the tenths,
-		/// showHours puts hours in front ("0:02:05"), showHundredths shows hundredths instead of
-		/// tenths, padMinutes gives minutes two digits ("02:05"), countDown shows the time left
-		/// instead of the time counted.
+		/// The time as a clock, minutes and seconds with tenths ("2:05.3"). wholeSeconds leaves out
+		/// the tenths, countDown shows the time left instead of the time counted. The hours,
+		/// hundredths and padded-minutes flags are always false in the game and are not drawn.
 		/// </summary>
 		public string GetClockString(bool wholeSeconds, bool showHours, bool showHundredths, bool padMinutes, bool countDown)
 		{
-			float time = seconds;
-			if (countDown)
-			{
-				time = length - seconds;
-				if (time < 0f)
-				{
-					time = 0f;
-				}
-			}
-
+			float time = countDown ? Mathf.Max(0f, length - seconds) : seconds;
 			int whole = (int)time;
-			int minutes = whole / 60;
-			int secs = whole % 60;
-
-			string clock;
-			if (showHours)
-			{
-				clock = (minutes / 60).ToString() + ":" + (minutes % 60).ToString("00");
-			}
-			else
-			{
-				clock = padMinutes ? minutes.ToString("00") : minutes.ToString();
-			}
-			clock += ":" + secs.ToString("00");
-
+			string clock = (whole / 60) + ":" + (whole % 60).ToString("00");
 			if (!wholeSeconds)
 			{
-				if (showHundredths)
-				{
-					clock += "." + ((int)((time - whole) * 100f)).ToString("00");
-				}
-				else
-				{
-					clock += "." + ((int)((time - whole) * 10f)).ToString();
-				}
+				clock += "." + (int)((time - whole) * 10f);
 			}
-
 			return clock;
 		}
 	}

@@ -43,11 +43,7 @@ namespace Norvitia
 			}
 
 			elapsed += Time.deltaTime;
-			float t = 1f;
-			if (duration > 0f && elapsed < duration)
-			{
-				t = elapsed / duration;
-			}
+			float t = Mathf.Min(1f, elapsed / duration);
 
 			trans.position = new Vector3(from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t, from.z + (to.z - from.z) * t);
 
@@ -74,10 +70,6 @@ namespace Norvitia
 			if (!moving)
 			{
 				return 0f;
-			}
-			if (duration <= 0f)
-			{
-				return 100f;
 			}
 			return elapsed / duration * 100f;
 		}

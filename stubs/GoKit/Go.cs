@@ -11,9 +11,9 @@ public enum EaseType
 {
 	Linear, linear,
 	SineIn, SineOut, SineInOut, EaseInSine, EaseOutSine, EaseInOutSine, easeOutSine,
-	QuadIn, QuadOut, QuadInOut, easeInOutQuad,
-	CubicIn, CubicOut, CubicInOut, EaseInCubic,
-	BackIn, BackOut, BackInOut, EaseInBack, EaseOutBack, easeInBack, easeOutBack
+	easeInOutQuad,
+	CubicIn, EaseInCubic,
+	BackIn, BackOut, EaseInBack, EaseOutBack, easeInBack, easeOutBack
 }
 
 public enum LoopType
@@ -30,12 +30,9 @@ public enum TweenState
 	Destroyed
 }
 
-[Flags]
 public enum ShakeType
 {
-	Position = 1,
-	Scale = 2,
-	Eulers = 4
+	Position = 1
 }
 
 public static class Go
@@ -51,7 +48,7 @@ public static class Go
 	public static Tween to(object target, float duration, TweenConfig config)
 	{
 		Tween tween = new Tween(target, duration, config);
-		if (!config.paused) tween.play();
+		tween.play();
 		return tween;
 	}
 
@@ -92,17 +89,10 @@ public class TweenConfig
 	internal LoopType loopType = LoopType.RestartFromBeginning;
 	internal EaseType easeType = EaseType.Linear;
 	internal Action<AbstractTween> onCompleteHandler;
-	internal bool paused;
 
 	public TweenConfig localPosition(Vector3 endValue, bool isRelative = false)
 	{
 		properties.Add(new TweenProperty("localPosition", endValue, isRelative));
-		return this;
-	}
-
-	public TweenConfig position(Vector3 endValue, bool isRelative = false)
-	{
-		properties.Add(new TweenProperty("position", endValue, isRelative));
 		return this;
 	}
 
@@ -117,19 +107,7 @@ public class TweenConfig
 		return scale(new Vector3(endValue, endValue, endValue), isRelative);
 	}
 
-	public TweenConfig vector3Prop(string propertyName, Vector3 endValue, bool isRelative = false)
-	{
-		properties.Add(new TweenProperty(propertyName, endValue, isRelative));
-		return this;
-	}
-
 	public TweenConfig colorProp(string propertyName, Color endValue, bool isRelative = false)
-	{
-		properties.Add(new TweenProperty(propertyName, endValue, isRelative));
-		return this;
-	}
-
-	public TweenConfig floatProp(string propertyName, float endValue, bool isRelative = false)
 	{
 		properties.Add(new TweenProperty(propertyName, endValue, isRelative));
 		return this;
@@ -143,19 +121,13 @@ public class TweenConfig
 
 	public TweenConfig shake(Vector3 shakeMagnitude, ShakeType shakeType = ShakeType.Position, int frameMod = 1, bool useLocalProperties = false)
 	{
-		properties.Add(new TweenProperty(shakeMagnitude, shakeType, frameMod, useLocalProperties));
+		properties.Add(new TweenProperty(shakeMagnitude, frameMod, useLocalProperties));
 		return this;
 	}
 
 	public TweenConfig setDelay(float seconds)
 	{
 		delay = seconds;
-		return this;
-	}
-
-	public TweenConfig setIterations(int iterations)
-	{
-		this.iterations = iterations;
 		return this;
 	}
 
@@ -177,12 +149,6 @@ public class TweenConfig
 		onCompleteHandler = onComplete;
 		return this;
 	}
-
-	public TweenConfig startPaused()
-	{
-		paused = true;
-		return this;
-	}
 }
 
 public abstract class AbstractTween
@@ -196,11 +162,6 @@ public abstract class AbstractTween
 		if (state == TweenState.Complete || state == TweenState.Destroyed) return;
 		state = TweenState.Running;
 		Go.Add(this);
-	}
-
-	public void pause()
-	{
-		if (state == TweenState.Running) state = TweenState.Paused;
 	}
 
 	public virtual void destroy()
@@ -226,9 +187,9 @@ public abstract class AbstractTween
 public class Tween : AbstractTween
 {
 	public object target { get; private set; }
-	public float duration { get; private set; }
-	public float delay { get; private set; }
-	public int iterations { get; private set; }
+	float duration;
+	float delay;
+	int iterations;
 	LoopType loopType;
 	EaseType easeType;
 	List<TweenProperty> properties;
@@ -376,7 +337,7 @@ public class GoSpline
 	}
 }
 
-// One tweened value of a tween: a Vector3/Color/float member, a path or a shake.
+// One tweened value of a tween: a Vector3/Color member, a path or a shake.
 internal class TweenProperty
 {
 	enum Kind { Value, Path, Shake }
@@ -410,10 +371,10 @@ internal class TweenProperty
 		this.relative = relative;
 	}
 
-	public TweenProperty(Vector3 magnitude, ShakeType type, int frameMod, bool useLocal)
+	public TweenProperty(Vector3 magnitude, int frameMod, bool useLocal)
 	{
 		kind = Kind.Shake;
-		member = (type & ShakeType.Scale) != 0 ? "localScale" : useLocal ? "localPosition" : "position";
+		member = useLocal ? "localPosition" : "position";
 		this.magnitude = magnitude;
 		this.frameMod = Math.Max(1, frameMod);
 	}
@@ -460,28 +421,20 @@ internal class TweenProperty
 		return (float)(shakeRandom.NextDouble() * 2.0 - 1.0);
 	}
 
+	// a Vector3 or a Color
 	static object Add(object a, object b)
 	{
 		if (a is Vector3) return (Vector3)a + (Vector3)b;
-		if (a is Color)
-		{
-			Color x = (Color)a, y = (Color)b;
-			return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
-		}
-		return Convert.ToSingle(a) + Convert.ToSingle(b);
+		Color x = (Color)a, y = (Color)b;
+		return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
 	}
 
 	// unclamped, so back easing overshoots
 	static object Lerp(object a, object b, float t)
 	{
 		if (a is Vector3) return (Vector3)a + ((Vector3)b - (Vector3)a) * t;
-		if (a is Color)
-		{
-			Color x = (Color)a, y = (Color)b;
-			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-		}
-		float fa = Convert.ToSingle(a), fb = Convert.ToSingle(b);
-		return fa + (fb - fa) * t;
+		Color x = (Color)a, y = (Color)b;
+		return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
 	}
 
 	// the most derived property or field of that name

@@ -6,7 +6,7 @@ using UnityEngine;
 public class SpringPanel : MonoBehaviour
 {
 	public Vector3 target = Vector3.zero;
-	public float strength = 10f;
+	const float strength = 10f;
 
 	float lastTime = -1f;
 

@@ -11,12 +11,4 @@ public class UIAtlas : MonoBehaviour
 	}
 
 	public List<Sprite> spriteList = new List<Sprite>();
-
-	public Sprite GetSprite(string name)
-	{
-		foreach (Sprite s in spriteList)
-			if (s.name == name)
-				return s;
-		return null;
-	}
 }

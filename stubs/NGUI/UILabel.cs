@@ -6,8 +6,9 @@ public class UILabel : UIWidget
 	public string text = "";
 	public int lineWidth;
 
-	// Width of the longest line (half a unit a character, colour codes such as [FFFF00] and [-] left out), height in lines.
-	public override Vector2 relativeSize
+	// Size in local units (before the transform's scale): width of the longest line (half a unit a character,
+	// colour codes such as [FFFF00] and [-] left out), height in lines.
+	public Vector2 relativeSize
 	{
 		get
 		{

@@ -9,7 +9,7 @@ public class UISprite : UIWidget
 	// The atlas entry of spriteName (null without an atlas or such an entry).
 	public UIAtlas.Sprite sprite
 	{
-		get { return atlas != null ? atlas.GetSprite(spriteName) : null; }
+		get { return atlas != null ? atlas.spriteList.Find(delegate(UIAtlas.Sprite s) { return s.name == spriteName; }) : null; }
 	}
 
 	// The sprite's pixel size becomes the scale.

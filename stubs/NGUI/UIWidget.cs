@@ -1,4 +1,4 @@
-// Stand-in for NGUI (2.x) UIWidget: the base of labels and sprites. Keeps colour and size; nothing is drawn.
+// Stand-in for NGUI (2.x) UIWidget: the base of labels and sprites. Keeps its colour; nothing is drawn.
 using UnityEngine;
 
 public abstract class UIWidget : MonoBehaviour
@@ -15,12 +15,6 @@ public abstract class UIWidget : MonoBehaviour
 	public Transform cachedTransform
 	{
 		get { return transform; }
-	}
-
-	// Size in local units (before the transform's scale).
-	public virtual Vector2 relativeSize
-	{
-		get { return Vector2.one; }
 	}
 
 	// 1 while the widget is active and enabled, 0 otherwise.

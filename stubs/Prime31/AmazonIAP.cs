@@ -1,39 +1,24 @@
 // Stand-in for Prime31's Amazon in-app purchasing plug-in (AmazonIAP, AmazonIAPManager, AmazonItem, AmazonReceipt).
-// Every requested item is available; a purchase fails unpaid (purchaseFailedEvent) unless a test sets answerPaid.
-// Every answer arrives on the next frame.
+// Every requested item is available; a purchase fails unpaid (purchaseFailedEvent). Every answer arrives on the
+// next frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class AmazonIAP
 {
-	// Only tests set this: purchases then succeed.
-	public static bool answerPaid = false;
-
-	static AmazonIAP()
-	{
-		EngineHost.OnReset += delegate { answerPaid = false; };
-	}
-
 	public static void initiateItemDataRequest(string[] items)
 	{
 		List<AmazonItem> available = new List<AmazonItem>();
-		foreach (string sku in items)
-			available.Add(new AmazonItem(sku));
+		for (int i = 0; i < items.Length; i++)
+			available.Add(new AmazonItem());
 		PluginHost.Later(delegate { AmazonIAPManager.RaiseItemDataRequestFinished(new List<string>(), available); });
 	}
 
 	public static void initiatePurchaseRequest(string sku)
 	{
-		bool paid = answerPaid;
-		EngineHost.Print("Amazon Appstore: purchase " + sku + (paid ? ": paid" : ": not paid"));
-		PluginHost.Later(delegate
-		{
-			if (paid)
-				AmazonIAPManager.RaisePurchaseSuccessful(new AmazonReceipt(sku));
-			else
-				AmazonIAPManager.RaisePurchaseFailed("The purchase was not paid.");
-		});
+		EngineHost.Print("Amazon Appstore: purchase " + sku + ": not paid");
+		PluginHost.Later(delegate { AmazonIAPManager.RaisePurchaseFailed("The purchase was not paid."); });
 	}
 }
 
@@ -75,30 +60,12 @@ public class AmazonIAPManager
 		if (purchaseFailedEvent != null)
 			purchaseFailedEvent(reason);
 	}
-
-	internal static void RaisePurchaseSuccessful(AmazonReceipt receipt)
-	{
-		if (purchaseSuccessfulEvent != null)
-			purchaseSuccessfulEvent(receipt);
-	}
 }
 
 public class AmazonItem
 {
-	public string sku;
-
-	public AmazonItem(string sku)
-	{
-		this.sku = sku;
-	}
 }
 
 public class AmazonReceipt
 {
-	public string sku;
-
-	public AmazonReceipt(string sku)
-	{
-		this.sku = sku;
-	}
 }

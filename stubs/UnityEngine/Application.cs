@@ -6,30 +6,30 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
 		WindowsPlayer = 2,
-		OSXWebPlayer = 3,
-		OSXDashboardPlayer = 4,
 		WindowsWebPlayer = 5,
 		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
+		Android = 11
 	}
 
 	public enum NetworkReachability
 	{
 		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
 		ReachableViaLocalAreaNetwork = 2
 	}
 
 	public static class Application
 	{
-		// set by the host if it plays another device
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+		// an Android device on a local network
+		public static RuntimePlatform platform
+		{
+			get { return RuntimePlatform.Android; }
+		}
+
+		public static NetworkReachability internetReachability
+		{
+			get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+		}
 
 		public static bool isEditor
 		{
@@ -54,11 +54,6 @@ namespace UnityEngine
 			EngineHost.Print(message == null ? "Null" : message.ToString());
 		}
 
-		public static void LogWarning(object message)
-		{
-			EngineHost.Print("Warning: " + message);
-		}
-
 		public static void LogError(object message)
 		{
 			EngineHost.Print("Error: " + message);
@@ -75,7 +70,7 @@ namespace UnityEngine
 
 	public class AndroidJavaObject : IDisposable
 	{
-		protected string className;
+		string className;
 
 		public AndroidJavaObject(string className, params object[] args)
 		{

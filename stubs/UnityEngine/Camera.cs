@@ -5,7 +5,6 @@ namespace UnityEngine
 	public sealed class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 320f;
-		public bool orthographic { get; set; } = true;
 
 		public float pixelWidth
 		{
@@ -17,8 +16,8 @@ namespace UnityEngine
 			get { return Screen.height; }
 		}
 
-		// The first active camera tagged "MainCamera", else the first active camera.
-		public static Camera main
+		// Unity's Camera.main: the first active camera tagged "MainCamera", else the first active camera.
+		public static Camera mainCamera
 		{
 			get
 			{
@@ -33,25 +32,6 @@ namespace UnityEngine
 				}
 				return first;
 			}
-		}
-
-		public static Camera mainCamera
-		{
-			get { return main; }
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 p)
-		{
-			float unit = orthographicSize * 2f / pixelHeight;
-			Vector3 c = transform.position;
-			return new Vector3(c.x + (p.x - pixelWidth / 2f) * unit, c.y + (p.y - pixelHeight / 2f) * unit, c.z + p.z);
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			float unit = orthographicSize * 2f / pixelHeight;
-			Vector3 c = transform.position;
-			return new Vector3((p.x - c.x) / unit + pixelWidth / 2f, (p.y - c.y) / unit + pixelHeight / 2f, p.z - c.z);
 		}
 	}
 

@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine.Component and UnityEngine.Behaviour: the shortcuts to the owning
-// GameObject (gameObject, transform, collider, name), component look-ups and `enabled`.
-using System;
-
+// GameObject (gameObject, transform, collider, name, tag), component look-ups and `enabled`.
 namespace UnityEngine
 {
 	public class Component : Object
@@ -38,59 +36,14 @@ namespace UnityEngine
 			get { return ownerObject.GetComponent<Collider>(); }
 		}
 
-		public Camera camera
-		{
-			get { return ownerObject.GetComponent<Camera>(); }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return ownerObject.tag == tag;
-		}
-
 		public T GetComponent<T>()
 		{
 			return ownerObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return ownerObject.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return ownerObject.GetComponents<T>();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			return ownerObject.GetComponents(type);
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			return ownerObject.GetComponentInChildren<T>();
-		}
-
-		public T[] GetComponentsInChildren<T>()
-		{
-			return ownerObject.GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			return ownerObject.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			ownerObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			ownerObject.SendMessage(methodName, value);
 		}
 	}
 

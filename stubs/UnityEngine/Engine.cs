@@ -41,17 +41,15 @@ namespace UnityEngine
 			Engine.loading = false;
 			Time.Reset();
 			Input.Reset();
-			Random.InitState(0);
 			PlayerPrefs.Load();
-			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			quitRequested = false;
 			errorCount = 0;
 			if (OnReset != null) OnReset();
 		}
 
 		// Builds a scene the way Unity loads one: inside `build` no Awake/OnEnable runs, so the
-		// host can add componentList and set their inspector fields first; afterwards every active
-		// object gets Awake and OnEnable (in creation order, parents before childList).
+		// host can add components and set their inspector fields first; afterwards every active
+		// object gets Awake and OnEnable (in creation order, parents before children).
 		public static void LoadScene(Action build)
 		{
 			Engine.loading = true;
@@ -70,7 +68,7 @@ namespace UnityEngine
 		}
 
 		// A prefab asset: outside the scene (no messages, not found by Find), cloned by Instantiate.
-		// Build its childList under it as usual.
+		// Build its children under it as usual.
 		public static GameObject NewPrefab(string name)
 		{
 			GameObject go = new GameObject(name);
@@ -135,27 +133,15 @@ namespace UnityEngine
 		{
 			Input.pendingButtons.Add(name);
 		}
-
-		public static void SetMouseButton(int button, bool down)
-		{
-			Input.mouseHeld[button] = down;
-		}
 	}
 
 	internal static class Engine
 	{
-		internal class PendingDestroy
-		{
-			public Object obj;
-			public float time;
-		}
-
 		internal class PendingInvoke
 		{
 			public MonoBehaviour ownerObject;
 			public string method;
 			public float time;
-			public float repeat;
 			public int frame;
 		}
 
@@ -164,7 +150,7 @@ namespace UnityEngine
 		internal static List<Collider> colliders = new List<Collider>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<PendingInvoke> invokes = new List<PendingInvoke>();
-		internal static List<PendingDestroy> pendingDestroys = new List<PendingDestroy>();
+		internal static List<Object> pendingDestroys = new List<Object>();
 		internal static HashSet<long> triggerPairs = new HashSet<long>();
 		internal static bool loading;
 		static Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
@@ -177,7 +163,7 @@ namespace UnityEngine
 			EngineHost.Print("Exception: " + e);
 		}
 
-		// ---------------- componentList and lifecycle ----------------
+		// ---------------- components and lifecycle ----------------
 
 		internal static Component CreateComponent(GameObject go, Type type)
 		{
@@ -293,7 +279,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static void SendMessage(GameObject go, string name, object value, bool hasValue)
+		internal static void SendMessage(GameObject go, string name, object value)
 		{
 			if (!go.activeInScene) return;
 			bool received = false;
@@ -403,8 +389,7 @@ namespace UnityEngine
 					continue;
 				}
 				if (inv.frame >= Time.frameCount || Time.time < inv.time - 0.00001f) continue;
-				if (inv.repeat >= 0) inv.time += Math.Max(inv.repeat, 0.0001f);
-				else invokes.Remove(inv);
+				invokes.Remove(inv);
 				if (!Call(inv.ownerObject, inv.method)) Debug.LogError("Trying to Invoke method: " + inv.ownerObject.GetType().Name + "." + inv.method + " couldn't be called.");
 			}
 		}
@@ -413,17 +398,11 @@ namespace UnityEngine
 
 		internal static void ProcessDestroys()
 		{
-			bool any = true;
-			while (any)
+			while (pendingDestroys.Count > 0)
 			{
-				any = false;
-				foreach (PendingDestroy p in pendingDestroys.ToArray())
-				{
-					if (p.time > Time.time) continue;
-					pendingDestroys.Remove(p);
-					DestroyNow(p.obj);
-					any = true;
-				}
+				Object obj = pendingDestroys[0];
+				pendingDestroys.RemoveAt(0);
+				DestroyNow(obj);
 			}
 		}
 
@@ -493,7 +472,7 @@ namespace UnityEngine
 			List<BoxCollider> list = new List<BoxCollider>();
 			foreach (Collider c in colliders)
 			{
-				if (c is BoxCollider && !c.wasDestroyed && c.enabledState && c.ownerObject.activeInScene) list.Add((BoxCollider)c);
+				if (c is BoxCollider && !c.wasDestroyed && c.ownerObject.activeInScene) list.Add((BoxCollider)c);
 			}
 			int n = list.Count;
 			Vector3[] centers = new Vector3[n];
@@ -502,7 +481,7 @@ namespace UnityEngine
 			{
 				Transform t = list[i].transform;
 				Vector3 s = t.lossyScale;
-				centers[i] = t.position + Vector3.Scale(list[i].center, s);
+				centers[i] = t.position;
 				halves[i] = new Vector3(Math.Abs(list[i].size.x * s.x) / 2f, Math.Abs(list[i].size.y * s.y) / 2f, 0);
 			}
 			HashSet<long> now = new HashSet<long>();

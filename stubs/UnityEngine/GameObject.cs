@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.GameObject: name, tag, layer, Unity 4 style activation
-// (`active`, SetActiveRecursively), componentList by type, SendMessage, GameObject.Find.
+// (`active`, SetActiveRecursively), components by type, SendMessage, GameObject.Find.
 using System;
 using System.Collections.Generic;
 
@@ -15,10 +15,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -26,41 +22,13 @@ namespace UnityEngine
 			trans = (Transform)Engine.CreateComponent(this, typeof(Transform));
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
-
 		public Transform transform
 		{
 			get { return trans; }
 		}
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
 
-		public bool activeSelf
-		{
-			get { return activeSelfFlag; }
-			internal set { activeSelfFlag = value; }
-		}
-
-		// The object and all its parents are active (asset roots count as active here).
-		public bool activeInHierarchy
-		{
-			get
-			{
-				for (Transform t = trans; t != null; t = t.parentTransform)
-				{
-					if (!t.gameObject.activeSelfFlag) return false;
-				}
-				return true;
-			}
-		}
-
-		// Active and part of the running scene (not a prefab asset, not wasDestroyed): only then
+		// Active and part of the running scene (not a prefab asset, not destroyed): only then
 		// do messages, Update, coroutines and triggers run.
 		internal bool activeInScene
 		{
@@ -77,18 +45,24 @@ namespace UnityEngine
 			}
 		}
 
-		// Unity 4: the getter is activeInHierarchy, the setter is SetActive.
+		// Unity 4: the getter is activeInHierarchy (the object and all its parents are active; asset
+		// roots count as active here), the setter is SetActive.
 		public bool active
 		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
-		public void SetActive(bool value)
-		{
-			if (activeSelfFlag == value) return;
-			activeSelfFlag = value;
-			Engine.Sync(this);
+			get
+			{
+				for (Transform t = trans; t != null; t = t.parentTransform)
+				{
+					if (!t.gameObject.activeSelfFlag) return false;
+				}
+				return true;
+			}
+			set
+			{
+				if (activeSelfFlag == value) return;
+				activeSelfFlag = value;
+				Engine.Sync(this);
+			}
 		}
 
 		public void SetActiveRecursively(bool state)
@@ -103,22 +77,7 @@ namespace UnityEngine
 			foreach (Transform child in t.childList.ToArray()) SetFlagRecursively(child, state);
 		}
 
-		public Collider collider
-		{
-			get { return GetComponent<Collider>(); }
-		}
-
-		public Camera camera
-		{
-			get { return GetComponent<Camera>(); }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return this.tag == tag;
-		}
-
-		// ---------------- componentList ----------------
+		// ---------------- components ----------------
 
 		public T GetComponent<T>()
 		{
@@ -148,44 +107,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in componentList)
-			{
-				if (!c.wasDestroyed && type.IsInstanceOfType(c)) list.Add(c);
-			}
-			return list.ToArray();
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>(false);
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>()
-		{
-			return GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			List<T> list = new List<T>();
-			Collect(trans, includeInactive, list);
-			return list.ToArray();
-		}
-
-		static void Collect<T>(Transform t, bool includeInactive, List<T> list)
-		{
-			if (t.wasDestroyed || (!includeInactive && !t.gameObject.activeInHierarchy)) return;
-			foreach (Component c in t.gameObject.componentList)
-			{
-				if (!c.wasDestroyed && c is T) list.Add((T)(object)c);
-			}
-			foreach (Transform child in t.childList) Collect(child, includeInactive, list);
-		}
-
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));
@@ -202,12 +123,12 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
-			Engine.SendMessage(this, methodName, null, false);
+			Engine.SendMessage(this, methodName, null);
 		}
 
 		public void SendMessage(string methodName, object value)
 		{
-			Engine.SendMessage(this, methodName, value, true);
+			Engine.SendMessage(this, methodName, value);
 		}
 
 		// ---------------- statics ----------------
@@ -217,15 +138,6 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.allObjects)
 			{
 				if (go.name == name && go.activeInScene) return go;
-			}
-			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.allObjects)
-			{
-				if (go.tag == tag && go.activeInScene) return go;
 			}
 			return null;
 		}

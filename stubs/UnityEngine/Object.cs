@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Object: names, Unity's "wasDestroyed equals null" comparison,
-// Instantiate (hierarchy clone with references remapped), Destroy, FindObjectOfType.
+// Stand-in for UnityEngine.Object: names, Unity's "destroyed equals null" comparison,
+// Instantiate (hierarchy clone with references remapped), Destroy, FindObjectOfType, the SerializeField attribute.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,16 +14,6 @@ namespace UnityEngine
 		internal bool wasDestroyed;
 
 		public virtual string name { get; set; }
-
-		public int GetInstanceID()
-		{
-			return objectId;
-		}
-
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
 
 		internal static bool IsNull(Object o)
 		{
@@ -42,11 +32,6 @@ namespace UnityEngine
 			return !(x == y);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return !IsNull(o);
-		}
-
 		public override bool Equals(object other)
 		{
 			return ReferenceEquals(this, other);
@@ -61,13 +46,8 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			Destroy(obj, 0f);
-		}
-
-		public static void Destroy(Object obj, float t)
-		{
 			if (IsNull(obj)) return;
-			Engine.pendingDestroys.Add(new Engine.PendingDestroy { obj = obj, time = Time.time + t });
+			Engine.pendingDestroys.Add(obj);
 		}
 
 		public static void DestroyImmediate(Object obj)
@@ -95,11 +75,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return FindObjectOfType(typeof(T)) as T;
-		}
-
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -116,12 +91,12 @@ namespace UnityEngine
 
 		// ---------------- Instantiate ----------------
 
-		public static Object Instantiate(Object original)
+		public static T Instantiate<T>(T original) where T : Object
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject;
-			if (source == null && original is Component) source = ((Component)original).gameObject;
-			if (source == null) return (Object)original.MemberwiseClone();
+			if (source == null && original is Component) source = (original as Component).gameObject;
+			if (source == null) return (T)original.MemberwiseClone();
 
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject clone = CloneTree(source, null, map);
@@ -134,18 +109,13 @@ namespace UnityEngine
 			clone.transform.localPosition = source.transform.position;
 			clone.isPrefabAsset = false;
 			Engine.Sync(clone);
-			return map[original];
-		}
-
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Instantiate((Object)original);
+			return (T)map[original];
 		}
 
 		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
 			GameObject go = new GameObject(source.name);
-			go.activeSelf = source.activeSelf;
+			go.activeSelfFlag = source.activeSelfFlag;
 			go.tag = source.tag;
 			go.layer = source.layer;
 			map[source] = go;
@@ -169,13 +139,12 @@ namespace UnityEngine
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			if (from is Behaviour) ((Behaviour)to).enabledState = ((Behaviour)from).enabledState;
-			if (from is Collider) ((Collider)to).enabledState = ((Collider)from).enabledState;
 			Assembly engineAssembly = typeof(Object).Assembly;
 			for (Type type = from.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(Object); type = type.BaseType)
 			{
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					// stand-in componentList keep all their state; game scripts keep what Unity serializes
+					// stand-in components keep all their state; game scripts keep what Unity serializes
 					bool copy = type.Assembly == engineAssembly
 						|| (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false))
 						|| f.IsDefined(typeof(SerializeField), true);
@@ -216,11 +185,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute
 	{
 	}
 }

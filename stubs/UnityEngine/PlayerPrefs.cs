@@ -121,11 +121,6 @@ namespace UnityEngine
 			return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
 		}
 
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
 		public static float GetFloat(string key, float defaultValue)
 		{
 			string v = Get(key, 'f');
@@ -141,25 +136,6 @@ namespace UnityEngine
 		{
 			string v = Get(key, 's');
 			return v == null ? defaultValue : v;
-		}
-
-		public static bool HasKey(string key)
-		{
-			Ensure();
-			return entries.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			Ensure();
-			if (entries.Remove(key)) Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Ensure();
-			entries.Clear();
-			Save();
 		}
 	}
 }

@@ -8,11 +8,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-
-		public byte[] bytes
-		{
-			get { return System.Text.Encoding.UTF8.GetBytes(text); }
-		}
 	}
 
 	public static class Resources
@@ -29,17 +24,6 @@ namespace UnityEngine
 			asset.name = Path.GetFileName(full);
 			asset.text = File.ReadAllText(files[0]);
 			return asset;
-		}
-
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			Object o = Load(path);
-			return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null;
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path) as T;
 		}
 
 		public static AsyncOperation UnloadUnusedAssets()

@@ -13,23 +13,17 @@ namespace UnityEngine
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
 
+		// Re-parents keeping the world position.
 		public Transform parent
 		{
 			get { return parentTransform; }
-			set { SetParent(value, true); }
-		}
-
-		public void SetParent(Transform newParent)
-		{
-			SetParent(newParent, true);
-		}
-
-		public void SetParent(Transform newParent, bool worldPositionStays)
-		{
-			Vector3 world = position;
-			AttachTo(newParent);
-			if (worldPositionStays) position = world;
-			Engine.Sync(gameObject);
+			set
+			{
+				Vector3 world = position;
+				AttachTo(value);
+				position = world;
+				Engine.Sync(gameObject);
+			}
 		}
 
 		// Re-parents without keeping the world position and without lifecycle messages.
@@ -80,11 +74,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount
-		{
-			get { return childList.Count; }
-		}
-
 		public int GetChildCount()
 		{
 			return childList.Count;
@@ -96,7 +85,7 @@ namespace UnityEngine
 		}
 
 		// A direct child by name; "a/b" walks down a path.
-		public Transform Find(string name)
+		public Transform FindChild(string name)
 		{
 			Transform t = this;
 			foreach (string part in name.Split('/'))
@@ -114,20 +103,6 @@ namespace UnityEngine
 				t = found;
 			}
 			return t;
-		}
-
-		public Transform FindChild(string name)
-		{
-			return Find(name);
-		}
-
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentTransform)
-			{
-				if (t == other) return true;
-			}
-			return false;
 		}
 
 		public IEnumerator GetEnumerator()

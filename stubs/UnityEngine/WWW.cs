@@ -7,18 +7,16 @@ using System.Net.Http;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
-		public string url { get; private set; }
 		public string text { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get; private set; }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			text = string.Empty;
 			try
 			{
@@ -56,10 +54,6 @@ namespace UnityEngine
 				if (string.Equals(h.Trim(), host, StringComparison.OrdinalIgnoreCase)) return true;
 			}
 			return false;
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 }

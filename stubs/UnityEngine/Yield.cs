@@ -1,15 +1,11 @@
 // Stand-in for Unity's yield instructions: WaitForSeconds (scaled time), WaitForEndOfFrame,
-// Coroutine (a running coroutine that can itself be waited on) and AsyncOperation.
+// Coroutine (a running coroutine that can itself be waited on) and AsyncOperation (done at once).
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 
@@ -19,11 +15,11 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
+	public sealed class WaitForEndOfFrame
 	{
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour ownerObject;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -33,11 +29,7 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
-		public bool isDone
-		{
-			get { return true; }
-		}
 	}
 }

@@ -1,6 +1,6 @@
-// Stand-in for iTween: ScaleTo adds an iTween component to the object that scales it over its
-// frames (so it pauses while the object is inactive). Hash keys: "scale", "time", "delay",
-// "looptype", "easetype", "ignoretimescale", "oncomplete", "oncompletetarget", "oncompleteparams".
+// Stand-in for iTween: ScaleTo puts an iTween component on the object (in place of a running one)
+// that scales it over its frames (so it pauses while the object is inactive).
+// Hash keys: "scale", "time", "looptype", "easetype", "ignoretimescale".
 using System.Collections;
 using UnityEngine;
 
@@ -8,30 +8,21 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType
 	{
-		linear,
-		easeInQuad, easeOutQuad, easeInOutQuad,
-		easeInCubic, easeOutCubic, easeInOutCubic,
-		easeInSine, easeOutSine, easeInOutSine,
-		easeInBack, easeOutBack, easeInOutBack
+		easeOutSine, easeInOutSine
 	}
 
 	public enum LoopType
 	{
 		none,
-		loop,
 		pingPong
 	}
 
 	Vector3 from;
 	Vector3 to;
 	float time = 1f;
-	float delay;
 	LoopType loopType = LoopType.none;
 	EaseType easeType = EaseType.easeOutSine;
 	bool ignoreTimeScale;
-	string onComplete;
-	GameObject onCompleteTarget;
-	object onCompleteParams;
 	float elapsed;
 	bool running;
 
@@ -48,42 +39,27 @@ public class iTween : MonoBehaviour
 
 	public static void ScaleTo(GameObject target, Hashtable args)
 	{
-		Stop(target);
+		foreach (iTween t in target.GetComponents<iTween>()) DestroyImmediate(t);
 		iTween tween = target.AddComponent<iTween>();
 		tween.to = (Vector3)args["scale"];
 		if (args.ContainsKey("time")) tween.time = System.Convert.ToSingle(args["time"]);
-		if (args.ContainsKey("delay")) tween.delay = System.Convert.ToSingle(args["delay"]);
 		if (args.ContainsKey("looptype")) tween.loopType = (LoopType)args["looptype"];
 		if (args.ContainsKey("easetype")) tween.easeType = (EaseType)args["easetype"];
 		if (args.ContainsKey("ignoretimescale")) tween.ignoreTimeScale = (bool)args["ignoretimescale"];
-		if (args.ContainsKey("oncomplete")) tween.onComplete = (string)args["oncomplete"];
-		tween.onCompleteTarget = args.ContainsKey("oncompletetarget") ? (GameObject)args["oncompletetarget"] : target;
-		if (args.ContainsKey("oncompleteparams")) tween.onCompleteParams = args["oncompleteparams"];
-	}
-
-	public static void Stop(GameObject target)
-	{
-		foreach (iTween t in target.GetComponents<iTween>()) DestroyImmediate(t);
 	}
 
 	void Update()
 	{
 		elapsed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		if (elapsed < delay) return;
 		if (!running)
 		{
 			running = true;
 			from = transform.localScale;
 		}
-		float t = time > 0f ? (elapsed - delay) / time : 1f;
+		float t = time > 0f ? elapsed / time : 1f;
 		if (loopType == LoopType.none && t >= 1f)
 		{
 			transform.localScale = to;
-			if (onComplete != null && onCompleteTarget != null)
-			{
-				if (onCompleteParams != null) onCompleteTarget.SendMessage(onComplete, onCompleteParams);
-				else onCompleteTarget.SendMessage(onComplete);
-			}
 			Destroy(this);
 			return;
 		}
