@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's music and sound effects. There is no audio device here, so the calls play nothing.
+/// A plain stand-in for the game's music and sound effects: there is no audio device here, so the
+/// calls play nothing.
 /// </summary>
 public class AudioManager : MonoBehaviour
 {

@@ -47,11 +47,6 @@ public class NorvitiaNetwork : MonoBehaviour
 		EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClickedEvent;
 	}
 
-	void OnDestroy()
-	{
-		EtceteraAndroidManager.alertButtonClickedEvent -= alertButtonClickedEvent;
-	}
-
 	void alertButtonClickedEvent(string text)
 	{
 		if (text == "Yes")
