@@ -125,7 +125,7 @@ public class AchievementManager
 
     public bool IsAchievementObtained(int index)
     {
-        return db.achievements[index].obtained;
+        return false;
     }
 
     public void SetupAchs()
