@@ -4,43 +4,30 @@ using Norvitia;
 /// <summary>
 /// The game's start, held by the scene's first object so that its Awake runs before the other
 /// behaviours' Awake (they read Globals.sp). Creates Globals.sp and fills it with the scene's
-/// behaviours and the plain managers; once the scene is up, counts the launch for the promo
-/// message and brings up the title screen.
+/// behaviours (found by type) and the plain managers; once the scene is up, counts the launch for
+/// the promo message and brings up the title screen.
 /// </summary>
 public class GameStart : MonoBehaviour
 {
-	// Vars in inspector: the scene's behaviours that Globals holds
-	public AudioManager audioManager;
-	public ModeSelectScreen modeSelectScreen;
-	public SceneLogo sceneLogo;
-	public ScoreBehavior scoreBehavior;
-	public ScoreBehaviorKills scoreBehaviorKills;
-	public IngameButtonBehavior ingameButtonBehavior;
-	public AudienceBehavior audienceBehavior;
-	public AdminBehavior adminBehavior;
-	public ZombieEmitterBehavior zombieEmitterBehavior;
-	public MenuAdminBehavior menuAdminBehavior;
-	public PlayScreenBehavior playScreenBehavior;
-	public TutorialBehaviour tutorialBehaviour;
-	public Camera cameraMain;
+	// Var in inspector: the in-game clock text
 	public tk2dTextMesh gameClock;
 
 	void Awake()
 	{
 		Globals.sp = new Globals();
-		Globals.sp.audioManager = audioManager;
-		Globals.sp.modeSelectScreen = modeSelectScreen;
-		Globals.sp.sceneLogo = sceneLogo;
-		Globals.sp.scoreBehavior = scoreBehavior;
-		Globals.sp.scoreBehaviorKills = scoreBehaviorKills;
-		Globals.sp.ingameButtonBehavior = ingameButtonBehavior;
-		Globals.sp.audienceBehavior = audienceBehavior;
-		Globals.sp.adminBehavior = adminBehavior;
-		Globals.sp.zombieEmitterBehavior = zombieEmitterBehavior;
-		Globals.sp.menuAdminBehavior = menuAdminBehavior;
-		Globals.sp.playScreenBehavior = playScreenBehavior;
-		Globals.sp.tutorialBehaviour = tutorialBehaviour;
-		Globals.sp.cameraMain = cameraMain;
+		Globals.sp.audioManager = (AudioManager)FindObjectOfType(typeof(AudioManager));
+		Globals.sp.modeSelectScreen = (ModeSelectScreen)FindObjectOfType(typeof(ModeSelectScreen));
+		Globals.sp.sceneLogo = (SceneLogo)FindObjectOfType(typeof(SceneLogo));
+		Globals.sp.scoreBehavior = (ScoreBehavior)FindObjectOfType(typeof(ScoreBehavior));
+		Globals.sp.scoreBehaviorKills = (ScoreBehaviorKills)FindObjectOfType(typeof(ScoreBehaviorKills));
+		Globals.sp.ingameButtonBehavior = (IngameButtonBehavior)FindObjectOfType(typeof(IngameButtonBehavior));
+		Globals.sp.audienceBehavior = (AudienceBehavior)FindObjectOfType(typeof(AudienceBehavior));
+		Globals.sp.adminBehavior = (AdminBehavior)FindObjectOfType(typeof(AdminBehavior));
+		Globals.sp.zombieEmitterBehavior = (ZombieEmitterBehavior)FindObjectOfType(typeof(ZombieEmitterBehavior));
+		Globals.sp.menuAdminBehavior = (MenuAdminBehavior)FindObjectOfType(typeof(MenuAdminBehavior));
+		Globals.sp.playScreenBehavior = (PlayScreenBehavior)FindObjectOfType(typeof(PlayScreenBehavior));
+		Globals.sp.tutorialBehaviour = (TutorialBehaviour)FindObjectOfType(typeof(TutorialBehaviour));
+		Globals.sp.cameraMain = Camera.mainCamera;
 		Globals.sp.gameClock = gameClock;
 
 		// Options and save (with the player's level and goals) are loaded from PlayerPrefs.
