@@ -627,7 +627,7 @@ public class MenuAdminBehavior : MonoBehaviour {
 
         if (NorvitiaPlatform.platformType == NorvitiaPlatform.PlatformType.Ouya)
         {
-            OuyaBehaviour.State = OuyaBehaviour.STATE.NONE;
+            OuyaBehaviour.State = OuyaBehaviour.STATE.TITLESCREEN;
         }        
     }
 
@@ -711,7 +711,7 @@ public class MenuAdminBehavior : MonoBehaviour {
     /// </summary>
     public void ClickMoreGames()
     {
-        if (NorvitiaPlatform.platformType == NorvitiaPlatform.PlatformType.Ouya)
+        if (NorvitiaPlatform.platformType == NorvitiaPlatform.PlatformType.PC || NorvitiaPlatform.platformType == NorvitiaPlatform.PlatformType.MacAppStore || NorvitiaPlatform.platformType == NorvitiaPlatform.PlatformType.Ouya)
         {
             Application.Quit();
         }

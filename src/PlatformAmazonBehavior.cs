@@ -28,7 +28,7 @@ public class PlatformAmazonBehavior : NorvitiaPlatformMonobehavior
 	{
 		state = PurchaseState.Restoring;
 		Globals.sp.playScreenBehavior.TheStoreItemsBehaviour.TheStoreCoinsBehaviour.StartWaiting("PLEASE WAIT...");
-		SendItemRequest();
+		AmazonIAP.initiatePurchaseUpdatesRequest();
 	}
 
 	private void SendItemRequest()
@@ -132,6 +132,7 @@ public class PlatformAmazonBehavior : NorvitiaPlatformMonobehavior
 				ShowOSMessageBox("Restore Purchase", "No purchases found");
 			}
 		}
+		FinishPurchase();
 		state = PurchaseState.Idle;
 	}
 	

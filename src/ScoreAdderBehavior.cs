@@ -46,11 +46,18 @@ public class ScoreAdderBehavior : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The score power-up: double score.
+	/// The score power-up: double score, 3X with levels 1 and 2 of the ScoreBonus upgrade and 4X
+	/// with level 3 (the tiers of GameModeNormal's kill boost points).
 	/// </summary>
 	public static void InitBonusMultiplier()
 	{
-		multiplier = 2f;
+		int level = Globals.sp.savegame.addonManager.GetUpgradeLevel(Upgrade.Type.ScoreBonus);
+		if (level == 3)
+			multiplier = 4f;
+		else if (level == 2 || level == 1)
+			multiplier = 3f;
+		else
+			multiplier = 2f;
 	}
 
 	public static void DeInitBonusMultiplier()

@@ -49,6 +49,13 @@ public class JobTests
 			Assert.True(EngineHost.quitRequested);
 			Assert.Equal(0, EngineHost.errorCount);
 		}
+		// On PC the more-games button reads EXIT and quits.
+		using (Game g = new Game("", NorvitiaPlatform.PlatformType.PC))
+		{
+			Assert.Contains("[EXIT] call Buttons ClickMoreGames", g.Screen());
+			g.Do("call Buttons ClickMoreGames");
+			Assert.True(EngineHost.quitRequested);
+		}
 	}
 
 	[Fact]
@@ -156,10 +163,11 @@ public class JobTests
 	[InlineData("DOUBLE SCORE!")]
 	[InlineData("SLOW MOTION!")]
 	[InlineData("MASS DEATH")]
-	public void EachPowerUpDoesItsWork(string banner)
+	[InlineData("4X SCORE!", 3)]	// the ScoreBonus upgrade at its top level
+	public void EachPowerUpDoesItsWork(string banner, int scoreBonus = 0)
 	{
 		// A startup power-up each round, until the one wanted comes up.
-		using (Game g = new Game(Game.Played + "s.a.numArcadeGamesPlayed=2 s.e.startuppowerup=30 s.slot0=1"))
+		using (Game g = new Game(Game.Played + "s.a.numArcadeGamesPlayed=2 s.e.startuppowerup=30 s.slot0=1 s.u.scorebonus=" + scoreBonus))
 		{
 			g.ToPlayScreen();
 			for (int round = 0; ; round++)
@@ -187,9 +195,9 @@ public class JobTests
 							Assert.InRange((z.Value - now[z.Key]).magnitude, 0.3f * (now[z.Key] - at[z.Key]).magnitude, 0.5f * (now[z.Key] - at[z.Key]).magnitude);
 						}
 					}
-					else if (banner == "DOUBLE SCORE!")
+					else if (banner.EndsWith("SCORE!"))
 					{
-						// The points of a train's run fly to the score: 10 times its place in the run, doubled.
+						// The points of a train's run fly to the score: 10 times its place in the run, times 2 or 4.
 						string points = null;
 						for (int i = 0; i < 300 && points == null; i++)
 						{
@@ -198,7 +206,7 @@ public class JobTests
 							points = g.Do("wait 0.1", "show").Split('\n').FirstOrDefault(l => l.StartsWith("  labelPoints: +"));
 						}
 						int combo = points.Contains("COMBO X") ? int.Parse(points.Substring(points.IndexOf("COMBO X") + 7)) : 1;
-						Assert.Equal(2 * 5 * combo * (combo + 1), Game.Number(points, "labelPoints"));
+						Assert.Equal((scoreBonus == 3 ? 4 : 2) * 5 * combo * (combo + 1), Game.Number(points, "labelPoints"));
 					}
 					else
 					{
@@ -340,6 +348,18 @@ public class JobTests
 			Assert.Contains("LabelPengs: 33,000", bought);
 			Assert.Equal("33000", g.Saved("o.pengs"));
 			Assert.Contains("LabelPengs: 33,000", g.Do("call StoreCoins ButtonClickBack", "wait 1", "show"));
+			Assert.Equal(0, EngineHost.errorCount);
+		}
+		// Amazon: a restore finds nothing bought and ends its wait; a pack tap then goes to the store.
+		using (Game g = new Game("o.pengs=3000", NorvitiaPlatform.PlatformType.Amazon))
+		{
+			g.ToPlayScreen();
+			g.Do("call PlayScreen ButtonClickStore", "wait 1.5", "call StoreItems ButtonClickMoreCoins", "wait 1.5");
+			string restored = g.Do("call StoreCoins ButtonClickRestore", "wait 0.5", "show");
+			Assert.Contains("Alert: \"Restore Purchase\"", restored);
+			Assert.DoesNotContain("LabelWaiting", restored);
+			Assert.Contains("Alert: \"Purchase failed\"", g.Do("answer OK", "call StoreCoins ButtonClickPack1", "wait 1"));
+			Assert.Equal("3000", g.Saved("o.pengs"));
 			Assert.Equal(0, EngineHost.errorCount);
 		}
 	}
@@ -502,6 +522,9 @@ public class JobTests
 		using (Game g = new Game(Game.Played + "s.a.numArcadeGamesPlayed=2 s.e.startuppowerup=1 s.slot0=1", NorvitiaPlatform.PlatformType.Ouya))
 		{
 			Assert.Contains("[EXIT] call Buttons ClickMoreGames", g.Screen());
+			Assert.Contains("[ARCADE]", g.Do("ouya BUTTON_O", "wait 1.5", "show"));
+			// Back on the title, the controller still works.
+			Assert.Contains("== TitleScreen", g.Do("key Escape", "wait 1.5", "show"));
 			Assert.Contains("[ARCADE]", g.Do("ouya BUTTON_O", "wait 1.5", "show"));
 			Assert.Contains("[WAVE]", g.Do("ouya BUTTON_DPAD_RIGHT", "wait 0.5", "show"));
 			Assert.Contains("[ARCADE]", g.Do("ouya BUTTON_DPAD_LEFT", "wait 0.5", "show"));

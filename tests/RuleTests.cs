@@ -156,6 +156,7 @@ public class RuleTests
 			string store = g.Do("call PlayScreen ButtonClickStore", "wait 1.5", "show");
 			Assert.Contains("[+30% FINAL SCORE. 10,000] call Item-016 ButtonClick", store);
 			Assert.Contains("[THREE EQUIPMENT SLOTS UNLOCKED. PURCHASED] call Item-017 ButtonClick", store);
+			Assert.Contains("[THE SCORE POWER-UP GIVES 3X SCORE INSTEAD OF DOUBLE. 2,000] call Item-018 ButtonClick", store);
 			// A maxed upgrade takes no taps.
 			Assert.DoesNotContain("LabelMessage", g.Do("call Item-017 ButtonClick", "show"));
 

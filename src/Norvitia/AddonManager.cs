@@ -55,8 +55,6 @@ namespace Norvitia
 			equipment.Add(new Equipment(Equipment.Type.WaveBoost2, "MEGA WAVE BOOST", "SKIP THE FIRST THREE WAVES IN WAVE MODE.", 3000, "store-icon-waveboost2"));
 			equipment.Add(new Equipment(Equipment.Type.OneMoreRound, "ONE MORE ROUND", "IN WAVE MODE, PLAY ONE MORE WAVE AFTER A FAILED ONE.", 1500, "store-icon-onemoreround"));
 
-			// ScoreBonus is left out of the store: it only scales the kill boost's points, and those
-			// are always 0 (GameModeNormal.Init), so a level of it would buy nothing.
 			upgrades = new List<Upgrade>();
 			upgrades.Add(new Upgrade(Upgrade.Type.MoreBonutItems, "MORE POWER-UPS",
 				new string[] { "POWER-UPS CAN SHOW UP EVERY 11 SECONDS INSTEAD OF 16.", "POWER-UPS CAN SHOW UP EVERY 7 SECONDS INSTEAD OF 11.", "POWER-UPS CAN SHOW UP EVERY 5 SECONDS INSTEAD OF 7.", "POWER-UPS CAN SHOW UP EVERY 5 SECONDS." },
@@ -79,6 +77,9 @@ namespace Norvitia
 			upgrades.Add(new Upgrade(Upgrade.Type.EquipmentSlot, "EXTRA SLOT",
 				new string[] { "UNLOCK A THIRD EQUIPMENT SLOT.", "THREE EQUIPMENT SLOTS UNLOCKED." },
 				new int[] { 5000 }, SpriteNames("equipmentslot", 2)));
+			upgrades.Add(new Upgrade(Upgrade.Type.ScoreBonus, "SCORE MULTIPLIER",
+				new string[] { "THE SCORE POWER-UP GIVES 3X SCORE INSTEAD OF DOUBLE.", "THE SCORE POWER-UP GIVES 3X SCORE. TWO MORE LEVELS MAKE IT 4X.", "THE SCORE POWER-UP GIVES 4X SCORE INSTEAD OF 3X.", "THE SCORE POWER-UP GIVES 4X SCORE." },
+				new int[] { 2000, 5000, 10000 }, SpriteNames("scorebonus", 4)));
 		}
 
 		private static string[] SpriteNames(string theId, int numLevels)

@@ -1,6 +1,6 @@
 // Stand-in for Prime31's Amazon in-app purchasing plug-in (AmazonIAP, AmazonIAPManager, AmazonItem, AmazonReceipt).
-// Every requested item is available; a purchase fails unpaid (purchaseFailedEvent). Every answer arrives on the
-// next frame.
+// Every requested item is available; a purchase fails unpaid (purchaseFailedEvent), so a purchase-updates request
+// (restore) finds no receipts. Every answer arrives on the next frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,6 +19,12 @@ public static class AmazonIAP
 	{
 		EngineHost.Print("Amazon Appstore: purchase " + sku + ": not paid");
 		PluginHost.Later(delegate { AmazonIAPManager.RaisePurchaseFailed("The purchase was not paid."); });
+	}
+
+	public static void initiatePurchaseUpdatesRequest()
+	{
+		EngineHost.Print("Amazon Appstore: purchase updates: no receipts");
+		PluginHost.Later(delegate { AmazonIAPManager.RaisePurchaseUpdatesRequestSuccessful(new List<string>(), new List<AmazonReceipt>()); });
 	}
 }
 
@@ -59,6 +65,12 @@ public class AmazonIAPManager
 	{
 		if (purchaseFailedEvent != null)
 			purchaseFailedEvent(reason);
+	}
+
+	internal static void RaisePurchaseUpdatesRequestSuccessful(List<string> unavailableSkus, List<AmazonReceipt> receipts)
+	{
+		if (purchaseUpdatesRequestSuccessfulEvent != null)
+			purchaseUpdatesRequestSuccessfulEvent(unavailableSkus, receipts);
 	}
 }
 
