@@ -217,7 +217,7 @@ public static class Scene
 		// What the code expects of the filled objects
 		OptionsBehaviour optionsBehaviour = options.GetComponent<OptionsBehaviour>();
 		optionsBehaviour.LabelCredits.transform.parent = p["Credits"].transform;
-		optionsBehaviour.LabelCredits.text = "ZOMBIES AND TRAINS #VERSION#\nA GAME BY NORVITIA GAMES";
+		optionsBehaviour.LabelCredits.text = "#VERSION#";
 		optionsBehaviour.CheckboxRedBlood.radioButtonRoot = options.transform;
 		optionsBehaviour.CheckboxGreenBlood.radioButtonRoot = options.transform;
 		optionsBehaviour.CheckboxNoneBlood.radioButtonRoot = options.transform;

@@ -36,9 +36,9 @@ public sealed class Game : IDisposable
 	/// <summary>The program started again on the same save; waits for the title.</summary>
 	public void Relaunch()
 	{
-		// What a new launch starts with: fresh random numbers.
-		kTools.sp = new kTools();
 		EngineHost.Reset();
+		// The same random numbers each run.
+		UnityEngine.Random.seed = 1;
 		Scene.Build();
 		Do("wait 1.5");
 	}

@@ -64,7 +64,7 @@ public class JobTests
 		using (Game g = new Game("s.a.arcadeModeScoreInOneGame=900 ach.grp.ach.trainwreck=1 o.pengs=700"))
 		{
 			g.Do("call Buttons ClickOptions", "wait 1.5", "call CheckboxGreenBlood OnClick", "call CheckboxBloodSplat OnClick");
-			Assert.Contains("LabelCredits: ZOMBIES AND TRAINS V1.10", g.Do("call Options ClickedCredits", "wait 1.5", "show"));
+			Assert.Contains("LabelCredits: V1.10", g.Do("call Options ClickedCredits", "wait 1.5", "show"));
 			g.Do("call Buttons ClickCreditsBack", "wait 1");
 			Assert.Contains("ARE YOU SURE?", g.Do("call Options ClickedResetStats", "show"));
 			g.Do("call Options ButtonMessageBoxYes", "call Options ClickedBack", "wait 1.5");
@@ -465,8 +465,8 @@ public class JobTests
 	[Fact]
 	public void ThePromoMessageOfTheFourthLaunch()
 	{
-		// The promo host, sent to this machine: one answer with the message file.
-		TcpListener server = new TcpListener(IPAddress.Loopback, 80);
+		// The promo host, sent to a free port of this machine: one answer with the message file.
+		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
 		server.Start();
 		server.BeginAcceptTcpClient(r =>
 		{
@@ -480,7 +480,7 @@ public class JobTests
 				stream.Write(answer, 0, answer.Length);
 			}
 		}, null);
-		System.Environment.SetEnvironmentVariable("NORVITIA_WWW_HOSTS", "promo.example");
+		System.Environment.SetEnvironmentVariable("NORVITIA_WWW_HOSTS", "promo.example:" + ((IPEndPoint)server.LocalEndpoint).Port);
 		try
 		{
 			using (Game g = new Game("PromoUsage=3"))

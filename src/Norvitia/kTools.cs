@@ -15,16 +15,11 @@ namespace Norvitia
 		private const int UI_HEIGHT = 640;
 
 		/// <summary>
-		/// A fixed seed, so a run of the game repeats exactly.
-		/// </summary>
-		private System.Random random = new System.Random(1);
-
-		/// <summary>
-		/// A whole number from min to max, both included.
+		/// A whole number from min to max, both included, from the engine's random numbers.
 		/// </summary>
 		public int Random(int min, int max)
 		{
-			return min + random.Next(max - min + 1);
+			return UnityEngine.Random.Range(min, max + 1);
 		}
 
 		public Vector3 GetVector3WithCustomZ(Vector3 v, float z)

@@ -23,7 +23,8 @@ namespace UnityEngine
 		// exceptions thrown by game code inside messages, coroutines, Invoke and hooks (each is printed)
 		public static int errorCount;
 
-		// Destroys all objects, time 0, clears input, coroutines, invokes and tweens, re-reads PlayerPrefs.
+		// Destroys all objects, time 0, clears input, coroutines, invokes and tweens, re-reads PlayerPrefs,
+		// seeds the random numbers anew.
 		public static void Reset()
 		{
 			foreach (GameObject go in Engine.allObjects)
@@ -42,6 +43,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			PlayerPrefs.Load();
+			Random.seed = new System.Random().Next();
 			quitRequested = false;
 			errorCount = 0;
 			if (OnReset != null) OnReset();
