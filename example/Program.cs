@@ -10,13 +10,15 @@ using Norvitia;
 /// Does Unity's part: builds the scene, then runs frames and reads the player's commands from
 /// standard input, one a line, until the input ends or the game quits:
 ///   call &lt;object&gt; &lt;method&gt; [arg]   what a button sends its target (a tap)
+///   drag &lt;slider&gt; &lt;value&gt;         moves a slider to the value (0..1)
 ///   key &lt;KeyCode&gt;, button &lt;name&gt;   a key or virtual button pressed for one frame
 ///   ouya &lt;KeyEnum&gt;                  a controller button (Ouya platform)
 ///   answer &lt;caption&gt;               the player's choice on the alert or prompt shown
 ///   wait &lt;seconds&gt;                 run frames
 ///   show                            print what the screen shows
 /// Names with spaces are written in double quotes. NORVITIA_PLATFORM chooses the platform
-/// (NorvitiaPlatform.PlatformType, for example PC or Amazon).
+/// (NorvitiaPlatform.PlatformType, for example PC or Amazon); NORVITIA_FPS the frames a second
+/// (60 if not set).
 /// </summary>
 public static class Program
 {
@@ -27,6 +29,8 @@ public static class Program
 		{
 			NorvitiaPlatform.platformType = (NorvitiaPlatform.PlatformType)Enum.Parse(typeof(NorvitiaPlatform.PlatformType), platform, true);
 		}
+		string fps = Environment.GetEnvironmentVariable("NORVITIA_FPS");
+		EngineHost.frameRate = string.IsNullOrEmpty(fps) ? 60 : int.Parse(fps);
 		EngineHost.Reset();
 		Scene.Build();
 		string line;
@@ -46,6 +50,11 @@ public static class Program
 		{
 			case "call":
 				Call(words);
+				break;
+			case "drag":
+				GameObject slider = words.Count > 2 ? GameObject.Find(words[1]) : null;
+				if (slider == null || slider.GetComponent<UISlider>() == null) EngineHost.Print("no active slider " + (words.Count > 1 ? words[1] : ""));
+				else slider.GetComponent<UISlider>().sliderValue = float.Parse(words[2], CultureInfo.InvariantCulture);
 				break;
 			case "key":
 				EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
@@ -116,7 +125,7 @@ public static class Program
 	/// <summary>
 	/// The panels that are active and in view, with the texts under them ("name: text") and their
 	/// buttons ("[caption] call target method"); then what is on the field: its texts, the rails to
-	/// tap, a power-up waiting for its tap and the number of zombies.
+	/// tap, a power-up waiting for its tap, the number of zombies and the blood splats by colour.
 	/// </summary>
 	static void Show()
 	{
@@ -150,6 +159,11 @@ public static class Program
 			if (zombie.state != ZombieBehavior.ZombieState.Dead) zombies++;
 		}
 		if (zombies > 0) field.Add("  zombies: " + zombies);
+		GameObject blood = GameObject.Find("Blood Splats");
+		foreach (IGrouping<string, Transform> splats in blood.transform.Cast<Transform>().GroupBy(t => t.GetComponent<tk2dSprite>().color.r > t.GetComponent<tk2dSprite>().color.g ? "red" : "green"))
+		{
+			field.Add("  blood splats: " + splats.Count() + " " + splats.Key);
+		}
 		if (field.Count == 0) return;
 		EngineHost.Print("== field");
 		foreach (string s in field) EngineHost.Print(s);
@@ -159,10 +173,16 @@ public static class Program
 	{
 		if (!Visible(t) || Mathf.Abs(t.position.x) >= 960 || Mathf.Abs(t.position.y) >= 2000) return;
 		ButtonMessage button = t.GetComponent<ButtonMessage>();
-		if (button != null)
+		UISlider slider = t.GetComponent<UISlider>();
+		if (button != null || slider != null)
 		{
 			List<string> captions = new List<string>();
 			Texts(t, captions);
+			if (slider != null)
+			{
+				EngineHost.Print("  [" + string.Join(" ", captions) + " " + slider.sliderValue.ToString("0.##", CultureInfo.InvariantCulture) + "] drag " + t.name);
+				return;
+			}
 			UICheckbox checkbox = t.GetComponent<UICheckbox>();
 			if (checkbox != null) captions.Insert(0, checkbox.isChecked ? "(x)" : "( )");
 			string target = button.target.name.Contains(" ") ? "\"" + button.target.name + "\"" : button.target.name;

@@ -50,7 +50,7 @@ public static class Scene
 		Put<AdminBehavior>("Admin", null).prefabEquipForcefield2 = Obj("Forcefield", Obj("Zombie Goal", null));
 		ZombieEmitterBehavior emitter = Put<ZombieEmitterBehavior>("Zombies", null);
 		Obj("Zombie Dyings", null);
-		Obj("Blood Splats", null);
+		emitter.bloodSplats = Obj("Blood Splats", null).transform;
 		Put<AudioManager>("Audio Manager", null);
 		Put<AudienceBehavior>("Audience", null);
 		Put<TutorialBehaviour>("Tutorial", null);
@@ -154,6 +154,13 @@ public static class Scene
 		foreach (string name in new string[] { "CheckboxRedBlood", "CheckboxGreenBlood", "CheckboxNoneBlood", "CheckboxBloodSplat" })
 		{
 			Button(options, name, System.Text.RegularExpressions.Regex.Replace(name.Substring("Checkbox".Length), "(?<=.)([A-Z])", " $1").ToUpper(), null, "OnClick");
+		}
+		foreach (string name in new string[] { "Music", "Sound" })
+		{
+			UISlider slider = Obj("Slider" + name, options).AddComponent<UISlider>();
+			slider.eventReceiver = options;
+			slider.functionName = "OnSlider" + name + "Change";
+			Obj("Label", slider.gameObject).AddComponent<UILabel>().text = name.ToUpper();
 		}
 		box = Obj("PanelMessageBox", options);
 		Obj("LabelMessageBox", box);

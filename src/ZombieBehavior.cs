@@ -230,6 +230,7 @@ public class ZombieBehavior : MonoBehaviour
 	private void Kill(AdminBehavior.ZombieKillType killType)
 	{
 		Globals.sp.adminBehavior.RegisterZombieKill(this, killType, type);
+		Globals.sp.zombieEmitterBehavior.AddBloodSplat(trans.position);
 		Remove();
 	}
 

@@ -26,6 +26,9 @@ public class ZombieEmitterBehavior : MonoBehaviour
 	public BonusItemBehavior bonusItem = null;			// The power-up pick-up
 	public BonusItemBehavior bonusItemIndicator = null;	// Shows the running power-up in the corner
 
+	public tk2dSprite prefabBloodSplat = null;			// Left where a zombie is killed
+	public Transform bloodSplats = null;				// The scene's "Blood Splats": the splats on the field
+
 	[NonSerialized]
 	public ZombieBehavior[] zombies;
 	/// <summary>
@@ -151,6 +154,29 @@ public class ZombieEmitterBehavior : MonoBehaviour
 
 		bonusItem.Clear();
 		Globals.sp.adminBehavior.ReadyBonusItem = null;
+
+		foreach (Transform splat in bloodSplats)
+		{
+			Destroy(splat.gameObject);
+		}
+	}
+
+	/// <summary>
+	/// A killed zombie's blood, red or green as the options say, none for "no blood". It stays on
+	/// the field only while blood splats are on, until the field is cleared.
+	/// </summary>
+	public void AddBloodSplat(Vector3 position)
+	{
+		GameOptions options = Globals.sp.options;
+		if (options.bloodType == 2 || !options.showBloodSplats)
+		{
+			return;
+		}
+
+		tk2dSprite splat = UnityEngine.Object.Instantiate(prefabBloodSplat) as tk2dSprite;
+		splat.color = (options.bloodType == 0) ? new Color(0.6f, 0f, 0f, 1f) : new Color(0.3f, 0.6f, 0f, 1f);
+		splat.transform.parent = bloodSplats;
+		splat.transform.position = new Vector3(position.x, position.y, 5f);
 	}
 
 	/// <summary>

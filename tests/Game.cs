@@ -127,6 +127,7 @@ public sealed class Game : IDisposable
 		if (Globals.sp != null && Globals.sp.adminBehavior.railBehaviors != null) BonusItemBehavior.EndCurrentBonusMode();
 		EngineHost.Reset();
 		EngineHost.Print = Console.WriteLine;
+		EngineHost.frameRate = 60;
 		NorvitiaPlatform.platformType = NorvitiaPlatform.PlatformType.GooglePlay;
 		Environment.SetEnvironmentVariable("NORVITIA_PREFS_DIR", null);
 		try { Directory.Delete(dir, true); } catch (IOException) { }

@@ -63,12 +63,14 @@ public class JobTests
 	{
 		using (Game g = new Game("s.a.arcadeModeScoreInOneGame=900 ach.grp.ach.trainwreck=1 o.pengs=700"))
 		{
-			g.Do("call Buttons ClickOptions", "wait 1.5", "call CheckboxGreenBlood OnClick", "call CheckboxBloodSplat OnClick");
+			g.Do("call Buttons ClickOptions", "wait 1.5", "call CheckboxGreenBlood OnClick", "call CheckboxBloodSplat OnClick", "drag SliderMusic 0.3", "drag SliderSound 0.6");
 			Assert.Contains("LabelCredits: V1.10", g.Do("call Options ClickedCredits", "wait 1.5", "show"));
 			g.Do("call Buttons ClickCreditsBack", "wait 1");
 			Assert.Contains("ARE YOU SURE?", g.Do("call Options ClickedResetStats", "show"));
 			g.Do("call Options ButtonMessageBoxYes", "call Options ClickedBack", "wait 1.5");
 			Assert.Equal("1", g.Saved("o.bloodType"));
+			Assert.Equal("0.3", g.Saved("o.musicVolume"));
+			Assert.Equal("0.6", g.Saved("o.soundVolume"));
 			Assert.Equal("0", g.Saved("s.a.arcadeModeScoreInOneGame"));
 			Assert.Equal("0", g.Saved("ach.grp.ach.trainwreck"));
 			Assert.Equal("700", g.Saved("o.pengs"));
@@ -78,6 +80,8 @@ public class JobTests
 			Assert.Contains("[(x) GREEN BLOOD]", screen);
 			Assert.Contains("[( ) RED BLOOD]", screen);
 			Assert.Contains("[( ) BLOOD SPLAT]", screen);
+			Assert.Contains("[MUSIC 0.3] drag SliderMusic", screen);
+			Assert.Contains("[SOUND 0.6] drag SliderSound", screen);
 			Assert.Equal(0, EngineHost.errorCount);
 		}
 	}
@@ -229,6 +233,29 @@ public class JobTests
 	{
 		return Object.FindObjectsOfType(typeof(ZombieBehavior)).Cast<ZombieBehavior>()
 			.Where(z => z.state == ZombieBehavior.ZombieState.Walking).ToDictionary(z => z.name, z => z.transform.position);
+	}
+
+	[Theory]
+	[InlineData("o.bloodType=0 o.showBloodSplats=1", "red")]
+	[InlineData("o.bloodType=1 o.showBloodSplats=1", "green")]
+	[InlineData("o.bloodType=2 o.showBloodSplats=1", null)]	// no blood
+	[InlineData("o.bloodType=0 o.showBloodSplats=0", null)]	// splats off
+	public void KilledZombiesLeaveBloodAsTheOptionsSay(string options, string colour)
+	{
+		using (Game g = new Game(Game.Played + "o.allowAutoGfxChange=0 " + options))
+		{
+			g.ToPlayScreen();
+			g.StartRound();
+			g.Play(10);
+			string field = g.Screen();
+			int kills = Game.Number(field, "labelKills");
+			Assert.True(kills > 0);
+			if (colour == null) Assert.DoesNotContain("blood splats:", field);
+			else Assert.Contains("blood splats: " + kills + " " + colour, field);
+			// The splats go with the field.
+			Assert.DoesNotContain("blood splats:", g.Do("call Game ButtonClickPause", "call Game ButtonClickQuit", "wait 1.5", "show"));
+			Assert.Equal(0, EngineHost.errorCount);
+		}
 	}
 
 	[Fact]
@@ -540,15 +567,18 @@ public class JobTests
 		}
 	}
 
-	[Fact]
-	public void TheFpsProbeTurnsBloodSplatsOnAtFullSpeed()
+	[Theory]
+	[InlineData(60, "0", "(x)")]
+	[InlineData(30, "1", "( )")]	// a slow device: below 40 frames a second
+	public void TheFpsProbeSetsBloodSplatsByTheFrameRate(int frameRate, string savedBefore, string box)
 	{
-		using (Game g = new Game("o.showBloodSplats=0"))
+		EngineHost.frameRate = frameRate;
+		using (Game g = new Game("o.showBloodSplats=" + savedBefore))
 		{
 			g.Do("call Buttons ClickPlay", "wait 1.5", "call Buttons ClickBack", "wait 1.5");
-			Assert.Contains("[(x) BLOOD SPLAT]", g.Do("call Buttons ClickOptions", "wait 1.5", "show"));
+			Assert.Contains("[" + box + " BLOOD SPLAT]", g.Do("call Buttons ClickOptions", "wait 1.5", "show"));
 			g.Do("call Options ClickedBack", "wait 1");
-			Assert.Equal("1", g.Saved("o.showBloodSplats"));
+			Assert.Equal(savedBefore == "0" ? "1" : "0", g.Saved("o.showBloodSplats"));
 			Assert.Equal("0", g.Saved("o.allowAutoGfxChange"));
 			Assert.Equal(0, EngineHost.errorCount);
 		}

@@ -2,7 +2,7 @@
 // input); Engine holds the running scene: objects, lifecycle messages found by name through
 // reflection (private ones too), coroutines, Invoke, deferred Destroy and BoxCollider triggers.
 //
-// One frame (EngineHost.Step, 1/60 s): input of the frame, time advances, Start of new
+// One frame (EngineHost.Step, 1/frameRate s): input of the frame, time advances, Start of new
 // behaviours, triggers (OnTriggerEnter), Update, OnFrame hooks (tweens, plug-ins), due
 // Invokes, coroutines, LateUpdate, WaitForEndOfFrame coroutines, then pending Destroys.
 using System;
@@ -15,6 +15,8 @@ namespace UnityEngine
 	public static class EngineHost
 	{
 		public static bool quitRequested;
+		// frames a second of simulated time: the length of a step and the steps of Run
+		public static int frameRate = 60;
 		public static Action<string> Print = Console.WriteLine;
 		// per-frame hook for other stand-ins, runs after Update
 		public static event Action OnFrame;
@@ -122,7 +124,7 @@ namespace UnityEngine
 		// Steps until that much unscaled time has passed (or Application.Quit was called).
 		public static void Run(float seconds)
 		{
-			int frames = (int)Math.Ceiling(seconds * 60f - 0.001f);
+			int frames = (int)Math.Ceiling(seconds * frameRate - 0.001f);
 			for (int i = 0; i < frames && !quitRequested; i++) Step();
 		}
 

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Input, KeyCode and Time. Input is what the host set for the frame
 // (EngineHost.PressKey/PressButton: one frame); the host holds no mouse button. Time is simulated:
-// fixed frames of 1/60 s, deltaTime and time follow timeScale, realtimeSinceStartup does not.
+// fixed frames of 1/EngineHost.frameRate s, deltaTime and time follow timeScale, realtimeSinceStartup
+// does not.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -35,7 +36,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		internal const float frameStep = 1f / 60f;
+		internal static float frameStep { get { return 1f / EngineHost.frameRate; } }
 
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; } = frameStep;
@@ -52,7 +53,7 @@ namespace UnityEngine
 			deltaTime = frameStep * timeScale;
 			scaledTotal += frameStep * (double)timeScale;
 			time = (float)scaledTotal;
-			realtimeSinceStartup = (float)(frameCount / 60.0);
+			realtimeSinceStartup = (float)(frameCount / (double)EngineHost.frameRate);
 		}
 
 		internal static void Reset()
