@@ -4,17 +4,11 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static int seedValue;
 		static System.Random generator = new System.Random();
 
 		public static int seed
 		{
-			get { return seedValue; }
-			set
-			{
-				seedValue = value;
-				generator = new System.Random(value);
-			}
+			set { generator = new System.Random(value); }
 		}
 
 		// A whole number from min (included) to max (excluded).
