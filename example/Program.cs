@@ -160,7 +160,7 @@ public static class Program
 		}
 		if (zombies > 0) field.Add("  zombies: " + zombies);
 		GameObject blood = GameObject.Find("Blood Splats");
-		foreach (IGrouping<string, Color> splats in blood.transform.Cast<Transform>().Select(t => t.GetComponent<tk2dSprite>().color).GroupBy(c => c.r > c.g ? "red" : "green"))
+		if (blood != null) foreach (IGrouping<string, Color> splats in blood.transform.Cast<Transform>().Select(t => t.GetComponent<tk2dSprite>().color).GroupBy(c => c.r > c.g ? "red" : "green"))
 		{
 			field.Add("  blood splats: " + splats.Count() + " " + splats.Key);
 		}

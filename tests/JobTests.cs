@@ -43,7 +43,7 @@ public class JobTests
 			Assert.Contains("[ARCADE] call SelectMode Clicked", g.Do("key Q", "wait 1.5", "show"));
 			Assert.Contains("[WAVE] call SelectMode Clicked", g.Do("call SelectMode NextMode", "wait 0.5", "show"));
 			Assert.Contains("== TitleScreen", g.Do("key Escape", "wait 1.5", "show"));
-			g.Do("key Escape", "wait 0.5");
+			Assert.Contains("== TitleScreen", g.Do("key Escape", "wait 0.5", "show"));
 			Assert.False(EngineHost.quitRequested);
 			g.Do("wait 1");
 			Assert.True(EngineHost.quitRequested);
