@@ -381,7 +381,7 @@ public static class Scene
 	static void Engine(GameObject train, string direction, string side, Vector3 colliderPosition, Vector3 colliderSize)
 	{
 		GameObject go = Obj(direction, train);
-		Obj("Engine " + side, go).AddComponent<tk2dAnimatedSprite>().clipNames = new string[] { "Train Engine " + direction };
+		Obj("Engine " + side, go).AddComponent<tk2dAnimatedSprite>().clipNames = new string[] { "Train Engine " + direction, "Train Engine " + direction + " Fire" };
 		GameObject collider = Obj("Collider " + side, go);
 		collider.layer = 9;
 		collider.transform.localPosition = colliderPosition;

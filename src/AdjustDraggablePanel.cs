@@ -55,6 +55,10 @@ public class AdjustDraggablePanel : MonoBehaviour
                 {
                     // It also waits while a SpringPanel is moving, because snapping mid-animation
                     // would jump.
+                    if (TheSpringPanel == null)
+                    {
+                        TheSpringPanel = GetComponent<SpringPanel>();
+                    }
                     if (TheSpringPanel == null || (TheSpringPanel != null && TheSpringPanel.enabled == false))
                     {
                         if (TheDraggablePanel.currentMomentum.magnitude < 0.0001f)
@@ -64,10 +68,6 @@ public class AdjustDraggablePanel : MonoBehaviour
                             {
                                 TheGameObjectTransform.localPosition = newPos;
                                 ThePanel.clipRange = kTools.sp.RoundToIntVector4(ThePanel.clipRange);
-                                if (TheSpringPanel == null)
-                                {
-                                    TheSpringPanel = GetComponent<SpringPanel>();
-                                }
                             }
                         }
                     }

@@ -101,6 +101,11 @@ public class BonusItemBehavior : MonoBehaviour
 	{
         Deactivate();
 
+        if (tweenStartupScale != null) {
+            tweenStartupScale.destroy();
+            tweenStartupScale = null;
+        }
+
         bonusTimer.Stop();
 
         labelLevelBonus.text = string.Empty;

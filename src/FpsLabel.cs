@@ -19,7 +19,9 @@ public class FpsLabel : MonoBehaviour
 
     void Update()
     {
-        // Divides by timeScale-scaled time, so slow motion does not lower the reading.
+        // Divides by timeScale-scaled time, so slow motion does not lower the reading. A paused
+        // frame (time scale 0) is not counted.
+        if (Time.timeScale == 0f) return;
         accum += Time.timeScale / Time.deltaTime;
         frames++;
     }
@@ -28,11 +30,13 @@ public class FpsLabel : MonoBehaviour
     {
         for (;;)
         {
-            // On the first pass frames can be 0, which gives NaN in float division.
-            float fps = accum / frames;
+            // With no frames counted (the first pass, or a pause) the last reading stays.
+            float fps = frames > 0 ? accum / frames : theFrameRate;
 			theFrameRate = fps;
 			
 			sFPS = fps.ToString ( "f" + Mathf.Clamp(nbDecimal, 0, 10));
+			TextFps.text = sFPS;
+			TextFps.Commit();
 
             accum = 0f;
             frames = 0;

@@ -109,7 +109,7 @@ public class NorvitiaNetwork : MonoBehaviour
 				string allShownMessages = PlayerPrefs.GetString(ALREADYSHOWN_KEY);
 				string messageID = allMessages[0].ToLower();
 
-				if(!allShownMessages.Contains(messageID))
+				if(!(allShownMessages + "|").Contains("|" + messageID + "|"))
 				{
 					openUrl = allMessages[3];
 					ShowMessageBoxYesNo(allMessages[1], allMessages[2]);

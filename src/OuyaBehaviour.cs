@@ -28,6 +28,8 @@ public class OuyaBehaviour : MonoBehaviour, OuyaSDK.IPauseListener, OuyaSDK.IRes
 
     void OnDestroy()
     {
+        OuyaSDK.unregisterPauseListener( this );
+        OuyaSDK.unregisterResumeListener( this );
         OuyaInputManager.OuyaButtonEvent.removeButtonEventListener( HandleButtonEvents );
     }
 

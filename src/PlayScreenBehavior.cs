@@ -166,16 +166,15 @@ public class PlayScreenBehavior : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Checks the OS string by prefix, so a newer system whose version also begins with "iPhone OS
-	/// 1" (such as 10) also matches.
+	/// Checks the OS string by its major version, with the dot, so that 10 to 19 do not match 1.
 	/// </summary>
 	public bool HasBelowIos5()
 	{
 		string operatingSystem = UnityEngine.SystemInfo.operatingSystem;
-		return (operatingSystem.Contains ("iPhone OS 1") ||
-			operatingSystem.Contains ("iPhone OS 2") ||
-			operatingSystem.Contains ("iPhone OS 3") ||
-			operatingSystem.Contains ("iPhone OS 4"));
+		return (operatingSystem.Contains ("iPhone OS 1.") ||
+			operatingSystem.Contains ("iPhone OS 2.") ||
+			operatingSystem.Contains ("iPhone OS 3.") ||
+			operatingSystem.Contains ("iPhone OS 4."));
 	}
 	
 	
@@ -613,7 +612,7 @@ public class PlayScreenBehavior : MonoBehaviour
 			float t_score = Globals.sp.savegame.currentGameStats.score;
 			gameScore = (int)t_score;
 			countTotals = 4;
-			Globals.sp.savegame.currentGameStats.comboBonus = Globals.sp.savegame.currentGameStats.CalculateComboBonus();
+			comboBonus = Globals.sp.savegame.currentGameStats.comboBonus = Globals.sp.savegame.currentGameStats.CalculateComboBonus();
 		}
 		else if (countTotals == 4)
 		{
@@ -652,7 +651,7 @@ public class PlayScreenBehavior : MonoBehaviour
 			
 			// The total is assigned in full on the first frame, so the score does not roll up. The
 			// delta computed here is not applied to anything.
-			float t_total = gameScore + rankBonus;
+			float t_total = gameScore + comboBonus + rankBonus;
 			
 			// Time.deltaTime times 2 would spread the total over about half a second, and the
 			// value never goes below 1.

@@ -440,7 +440,8 @@ public class StoreItemsBehaviour : MonoBehaviour
 		if(Globals.sp.options.pengs < price)
 		{
 			if(NorvitiaPlatform.platformType == NorvitiaPlatform.PlatformType.Nook ||
-			   NorvitiaPlatform.platformType == NorvitiaPlatform.PlatformType.Samsung)		
+			   NorvitiaPlatform.platformType == NorvitiaPlatform.PlatformType.Samsung ||
+			   NorvitiaPlatform.platformType == NorvitiaPlatform.PlatformType.PC)
 			{
 				LabelMessage.text = "NOT ENOUGH COINS.";
 			}

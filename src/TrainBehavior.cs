@@ -101,11 +101,9 @@ using System;
             animHorizontalTrain = trans.FindChild("Horizontal").transform.FindChild("Engine Left").gameObject.GetComponent<tk2dAnimatedSprite>();
             animVerticalTrain = trans.FindChild("Vertical").transform.FindChild("Engine Up").gameObject.GetComponent<tk2dAnimatedSprite>();
             animIdEngineHorizontal = animHorizontalTrain.GetClipIdByName("Train Engine Horizontal");
-            // Fire clip ids are looked up by the same clip names as the regular ones, so both ids
-            // name the same clip.
-            animIdEngineHorizontalFire = animHorizontalTrain.GetClipIdByName("Train Engine Horizontal");
+            animIdEngineHorizontalFire = animHorizontalTrain.GetClipIdByName("Train Engine Horizontal Fire");
             animIdEngineVertical = animVerticalTrain.GetClipIdByName("Train Engine Vertical");
-            animIdEngineVerticalFire = animVerticalTrain.GetClipIdByName("Train Engine Vertical");
+            animIdEngineVerticalFire = animVerticalTrain.GetClipIdByName("Train Engine Vertical Fire");
 
             AnimTrainSmoke.gameObject.active = false;
         }

@@ -87,14 +87,14 @@ using System;
 
         public void ClickedRailroad()
         {
-            // Taps before the hint coroutine has waited its full time are ignored, unless the
-            // rails tutorial was already shown in an earlier session.
+            // A tap during the hint coroutine's wait keeps the hint from showing; only a tap after
+            // that wait, or in a later session, saves the rails tutorial as done.
+            tappedRailroad = true;
             if (!shownTapRailsMessage)
             {
                 return;
             }
 
-            tappedRailroad = true;
             Invoke("DisableTutorialRailroad", 2.0f);
             Globals.sp.options.shownTutorialRails = true;
             Globals.sp.options.Save();
@@ -296,6 +296,11 @@ using System;
         public void Reset()
         {
             LabelTutorialDied.gameObject.active = false;
+            if (tweenChainDied != null)
+            {
+                tweenChainDied.destroy();
+                tweenChainDied = null;
+            }
             DisableTutorialPowerup(false);
             DisableTutorialRailroad();
             showingTutorialDied = false;

@@ -154,7 +154,7 @@ public class JobTests
 			Assert.Equal(Game.Number(summary, "labelScore") + 500, score);
 			string screen = g.WaitForTally();
 			Assert.Equal(kills, Game.Number(screen, "spriteTextKills"));
-			Assert.Equal(score, Game.Number(screen, "spriteTextTotalScore"));
+			Assert.Equal(score + Globals.sp.savegame.currentGameStats.comboBonus, Game.Number(screen, "spriteTextTotalScore"));
 			Assert.Equal("1", g.Saved("s.a.waveModeHighestRound"));
 			Assert.Equal("1", g.Saved("s.a.numWaveGamesPlayed"));
 			Assert.Equal("0", g.Saved("s.e.onemoreround"));
@@ -214,7 +214,9 @@ public class JobTests
 					}
 					else
 					{
-						// Burning trains: the kills count for the fire achievement.
+						// A burning train drives with its fire clip; the kills count for the fire achievement.
+						g.Do("call \"Rail Left (1)\" MouseClickedRail", "wait 0.5");
+						Assert.Contains(Object.FindObjectsOfType(typeof(tk2dAnimatedSprite)).Cast<tk2dAnimatedSprite>(), s => s.name == "Engine Left" && s.clipId == 1);
 						g.Play(10);
 						g.Do("call Game ButtonClickPause", "call Game ButtonClickQuit", "wait 1.5", "call SelectMode Clicked", "wait 1.5");
 						string list = g.Do("call PlayScreen ButtonClickAchievements", "wait 1.5", "show");
@@ -408,11 +410,11 @@ public class JobTests
 			g.Do("call StoreItems ButtonClickBack", "wait 1");
 			string list = g.Do("call PlayScreen ButtonClickAchievements", "wait 1.5", "show");
 			// Obtained achievements are listed last.
-			Assert.EndsWith("LabelName: BIG SPENDER\n  LabelDescription: SPEND 10,000 COINS IN THE STORE. / PROGRESS: 11,000 / 10,000", list.TrimEnd());
+			Assert.EndsWith("LabelName: BIG SPENDER\n  LabelDescription: SPEND 10,000 COINS IN THE STORE. / PROGRESS: 11,000 / 10,000", list.Split("== field")[0].TrimEnd());
 
 			g.Relaunch();
 			g.ToPlayScreen();
-			Assert.EndsWith("LabelName: BIG SPENDER\n  LabelDescription: SPEND 10,000 COINS IN THE STORE. / PROGRESS: 11,000 / 10,000", g.Do("call PlayScreen ButtonClickAchievements", "wait 1.5", "show").TrimEnd());
+			Assert.EndsWith("LabelName: BIG SPENDER\n  LabelDescription: SPEND 10,000 COINS IN THE STORE. / PROGRESS: 11,000 / 10,000", g.Do("call PlayScreen ButtonClickAchievements", "wait 1.5", "show").Split("== field")[0].TrimEnd());
 			Assert.Equal(0, EngineHost.errorCount);
 		}
 	}
@@ -576,7 +578,9 @@ public class JobTests
 		using (Game g = new Game("o.showBloodSplats=" + savedBefore))
 		{
 			g.Do("call Buttons ClickPlay", "wait 1.5", "call Buttons ClickBack", "wait 1.5");
-			Assert.Contains("[" + box + " BLOOD SPLAT]", g.Do("call Buttons ClickOptions", "wait 1.5", "show"));
+			string options = g.Do("call Buttons ClickOptions", "wait 1.5", "show");
+			Assert.Contains("[" + box + " BLOOD SPLAT]", options);
+			Assert.Contains("TextFps: " + frameRate + ".0", options);
 			g.Do("call Options ClickedBack", "wait 1");
 			Assert.Equal(savedBefore == "0" ? "1" : "0", g.Saved("o.showBloodSplats"));
 			Assert.Equal("0", g.Saved("o.allowAutoGfxChange"));

@@ -10,15 +10,16 @@ using Xunit;
 public class RuleTests
 {
 	[Theory]
-	[InlineData(0, 12345)]
-	[InlineData(2, 14805)]	// +20 % of 12,345 is 2,469, floored to tens: 2,460
-	public void TallyAddsTheFinalScoreBoost(int level, int total)
+	[InlineData(0, 0, 12345)]
+	[InlineData(2, 3, 14835)]	// a run of 3 kills adds 20; +20 % of 12,365 is 2,473, floored to tens: 2,470
+	public void TallyAddsTheComboBonusAndTheFinalScoreBoost(int level, int combo, int total)
 	{
 		using (Game g = new Game(Game.Played + "s.u.finalscoreboost=" + level))
 		{
 			g.ToPlayScreen();
 			g.StartRound();
 			Globals.sp.savegame.currentGameStats.score = 12345;
+			Globals.sp.savegame.currentGameStats.CountCombo(combo);
 			string tally = g.WaitForTally();
 			Assert.Equal(total, Game.Number(tally, "spriteTextTotalScore"));
 			Assert.Equal(total.ToString(), g.Saved("s.a.arcadeModeScoreInOneGame"));
@@ -59,6 +60,27 @@ public class RuleTests
 			string tally = g.WaitForTally();
 			Assert.Equal(score, Game.Number(tally, "spriteTextTotalScore"));
 			Assert.Equal(round.ToString(), g.Saved("s.a.waveModeHighestRound"));
+			Assert.Equal(0, EngineHost.errorCount);
+		}
+	}
+
+	[Fact]
+	public void APerfectRoundPaysItsBonusAndShowsItsBadgeInALaterGame()
+	{
+		using (Game g = new Game(Game.Played + "s.e.onemoreround=1 s.slot0=9"))
+		{
+			// A first game left before any round is summed up.
+			g.ToPlayScreen(1);
+			g.Do("call PlayScreen ButtonClickPlayGame", "wait 1", "call Game ButtonClickPause", "call Game ButtonClickQuit", "wait 1.5", "call SelectMode Clicked", "wait 1.5");
+			g.Do("call PlayScreen ButtonClickPlayGame");
+			g.WaitFor("zombies: ", 15);
+			// Every zombie of the wave counts as killed; the extra round lets them reach the prize.
+			for (int i = 0; i < 30; i++) Globals.sp.currentGameMode.RegisterKill();
+			int score = Game.Number(g.WaitFor("== RoundOver", 90), "labelScore");
+			g.WaitFor("spriteTextNumKills: 30 / 30", 5);
+			g.Do("wait 1");
+			Assert.Equal(1f, Globals.sp.menuAdminBehavior.spritePerfect.transform.localScale.x, 2);
+			Assert.Equal(score + 5000, Game.Number(g.WaitFor("ROUND 2", 10), "labelScore"));
 			Assert.Equal(0, EngineHost.errorCount);
 		}
 	}

@@ -93,9 +93,9 @@ namespace AlsaLix
 
             yield return new WaitForSeconds(st); //wait for animation
 
-            // current is cleared before the next one is dequeued, so an AddToQueue during the
-            // pause starts right away instead of queueing.
-            CleanUpShownMessage(); //Deactivate and clean up
+            // current stays set while others wait, so an AddToQueue during the pause below queues.
+            if (queue == null || queue.Count == 0)
+                CleanUpShownMessage(); //Deactivate and clean up
 
             achievementPopup.gameObject.SetActiveRecursively(false);
 
@@ -103,8 +103,6 @@ namespace AlsaLix
             {
                 if (queue.Count > 0)
                 {
-                    // If an unlock arrives during this pause, it starts its own pop-up in parallel
-                    // with the dequeued one.
                     yield return new WaitForSeconds(0.15f); //wait a little before bringing next one
                     StartNewMessage(queue.Dequeue() as Achievement); //Grab another from the queue and do it
                 }

@@ -112,9 +112,10 @@ namespace Norvitia
 			MaxDifficultyLimit = 800f;
 			MinDifficultyModifier = 0.48f;
 			
-			// The prefab scale of the perfect sprite is captured before it is zeroed. The perfect
-			// tween later grows back to this scale, not to Vector3.one.
-			SizeSpritePerfect = spritePerfect.cachedTransform.localScale;
+			// The prefab scale of the perfect sprite is captured once, before it is first zeroed. The
+			// perfect tween later grows back to this scale, not to Vector3.one.
+			if (SizeSpritePerfect == Vector3.zero)
+				SizeSpritePerfect = spritePerfect.cachedTransform.localScale;
 			spritePerfect.transform.localScale = Vector3.zero;
 			spritePass.transform.localScale = Vector3.zero;
 			spriteOneMoreRound.transform.localScale = Vector3.zero;

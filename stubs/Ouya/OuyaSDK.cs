@@ -38,4 +38,12 @@ public class OuyaSDK
 	public static void registerResumeListener(IResumeListener listener)
 	{
 	}
+
+	public static void unregisterPauseListener(IPauseListener listener)
+	{
+	}
+
+	public static void unregisterResumeListener(IResumeListener listener)
+	{
+	}
 }
