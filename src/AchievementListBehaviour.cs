@@ -180,7 +180,7 @@ public class AchievementListBehaviour : MonoBehaviour
         Globals.sp.playScreenBehavior.shouldShow = true;
         NGUITools.SetActive(Globals.sp.menuAdminBehavior.TransformPanelPlayScreen.gameObject, true);
         Globals.sp.playScreenBehavior.UpdateSelectedItems();
-        Globals.sp.menuAdminBehavior.ClosePanel(Globals.sp.menuAdminBehavior.TransformPanelAchievementList, Globals.sp.menuAdminBehavior.positionHidden, 0.0f, 0.5f, EaseType.EaseInCubic);
+        Globals.sp.menuAdminBehavior.ClosePanel(Globals.sp.menuAdminBehavior.TransformPanelAchievementList, Globals.sp.menuAdminBehavior.positionHidden, 0.0f, 0.5f, EaseType.CubicIn);
         NGUITools.SetActive(Globals.sp.playScreenBehavior.ButtonBack, true);
         Globals.sp.audioManager.PlayWindowIn();
         // The store button is shown only in Normal and Wave modes. In other modes it is hidden by

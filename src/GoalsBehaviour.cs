@@ -73,7 +73,7 @@ public class GoalsBehaviour : MonoBehaviour
 		// The rank bar shows the new level progress.
 		Globals.sp.playScreenBehavior.InitForShowing();
 
-		Globals.sp.menuAdminBehavior.ClosePanel(Globals.sp.menuAdminBehavior.TransformPanelGoals, Globals.sp.menuAdminBehavior.positionHidden, 0.0f, 0.5f, EaseType.EaseInCubic);
+		Globals.sp.menuAdminBehavior.ClosePanel(Globals.sp.menuAdminBehavior.TransformPanelGoals, Globals.sp.menuAdminBehavior.positionHidden, 0.0f, 0.5f, EaseType.CubicIn);
 		NGUITools.SetActive(Globals.sp.playScreenBehavior.ButtonBack, true);
 		Globals.sp.audioManager.PlayWindowIn();
 	}

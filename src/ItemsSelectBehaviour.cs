@@ -83,7 +83,7 @@ public class ItemsSelectBehaviour : MonoBehaviour
 
 		Globals.sp.menuAdminBehavior.ClosePanel(Globals.sp.menuAdminBehavior.TransformPanelItemsSelect,
 												Globals.sp.menuAdminBehavior.positionHidden,
-												0.0f, 0.5f, EaseType.easeInBack);
+												0.0f, 0.5f, EaseType.BackIn);
 
 		NGUITools.SetActive(Globals.sp.playScreenBehavior.ButtonBack, true);
 

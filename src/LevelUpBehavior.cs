@@ -23,7 +23,7 @@ public class LevelUpBehavior : MonoBehaviour
 		float timeToWait = 0.6f;
 		float delay = 0.6f;
 		trans.localScale = Vector3.zero;
-		Go.to(transform, timeToWait, new TweenConfig().scale(1).setEaseType(EaseType.EaseOutBack).setDelay(delay));
+		Go.to(transform, timeToWait, new TweenConfig().scale(1).setEaseType(EaseType.BackOut).setDelay(delay));
 		timeToWait += delay;
 
 		StartCoroutine(ProcessLevelUp(flyTo, timeToWait));
@@ -39,7 +39,7 @@ public class LevelUpBehavior : MonoBehaviour
 	public float Hide()
 	{
 		float timeToWait = 0.6f;
-		Go.to(transform, timeToWait, new TweenConfig().scale(0).setEaseType(EaseType.EaseInBack));
+		Go.to(transform, timeToWait, new TweenConfig().scale(0).setEaseType(EaseType.BackIn));
 		Go.to(Norvitia.Globals.sp.playScreenBehavior.spriteBlackBackground, 0.4f, new TweenConfig().colorProp("color", new Color(1, 1, 1, 0.0f)).setDelay(0.6f));
 
 		isBeingShown = false;
@@ -65,13 +65,13 @@ public class LevelUpBehavior : MonoBehaviour
 
 		yield return new WaitForSeconds(timeToWaitBeforeStart+0.3f);
 		float timeToWait = 0.25f;
-		Go.to(labelLevel.transform, timeToWait, new TweenConfig().scale(new Vector3(orgLevelSize.x * 1.5f, orgLevelSize.y*1.5f, 1)).setEaseType(EaseType.EaseOutSine));
+		Go.to(labelLevel.transform, timeToWait, new TweenConfig().scale(new Vector3(orgLevelSize.x * 1.5f, orgLevelSize.y*1.5f, 1)).setEaseType(EaseType.SineOut));
 		yield return new WaitForSeconds(0.5f);
 		int gold = Norvitia.Globals.sp.savegame.playerLevel.IncreaseLevel();
 		labelLevel.text = Norvitia.Globals.sp.savegame.playerLevel.GetCurrentLevel().ToString();
 		yield return new WaitForSeconds(0.5f);
 		timeToWait = 0.23f;
-		Go.to(labelLevel.transform, timeToWait, new TweenConfig().scale(new Vector3(orgLevelSize.x, orgLevelSize.y, 1)).setEaseType(EaseType.EaseInSine));
+		Go.to(labelLevel.transform, timeToWait, new TweenConfig().scale(new Vector3(orgLevelSize.x, orgLevelSize.y, 1)).setEaseType(EaseType.SineIn));
 		yield return new WaitForSeconds(0.6f);
 
 		spriteFlyer.transform.position = bezierPointsStart.position;
@@ -103,7 +103,7 @@ public class LevelUpBehavior : MonoBehaviour
 		
 		timeToWait = 0.5f;
 		Go.to(spriteFlyer.transform, timeToWait, new TweenConfig().positionPath(new GoSpline(new Vector3[] 
-		               { start, bezier1, goal }), false).setEaseType(EaseType.EaseInOutSine));
+		               { start, bezier1, goal }), false).setEaseType(EaseType.SineInOut));
 
 		yield return new WaitForSeconds(0.5f);
 

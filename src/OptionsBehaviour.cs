@@ -101,7 +101,7 @@ public class OptionsBehaviour : MonoBehaviour
 			return;
 		}
 		Save();
-		Globals.sp.menuAdminBehavior.ClosePanel(Globals.sp.menuAdminBehavior.TransformPanelOptions, Globals.sp.menuAdminBehavior.positionHidden, 0.0f, 0.5f, EaseType.easeInOutQuad);
+		Globals.sp.menuAdminBehavior.ClosePanel(Globals.sp.menuAdminBehavior.TransformPanelOptions, Globals.sp.menuAdminBehavior.positionHidden, 0.0f, 0.5f, EaseType.QuadInOut);
 		Globals.sp.menuAdminBehavior.StartMainMenu();
 	}
 

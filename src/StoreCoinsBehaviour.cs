@@ -59,7 +59,7 @@ public class StoreCoinsBehaviour : MonoBehaviour
 
 		Globals.sp.menuAdminBehavior.ClosePanel(Globals.sp.menuAdminBehavior.TransformPanelStoreCoins,
 												Globals.sp.menuAdminBehavior.positionHidden,
-												0.0f, 0.5f, EaseType.easeInBack);
+												0.0f, 0.5f, EaseType.BackIn);
 
 		Globals.sp.audioManager.PlayWindowIn();
 	}

@@ -80,7 +80,7 @@ public class StoreItemsBehaviour : MonoBehaviour
 		
 		Globals.sp.menuAdminBehavior.ClosePanel(Globals.sp.menuAdminBehavior.TransformPanelStoreItems, 
 												Globals.sp.menuAdminBehavior.positionHidden,
-												0.0f, 0.5f, EaseType.easeInBack);
+												0.0f, 0.5f, EaseType.BackIn);
 		
 		NGUITools.SetActive(Globals.sp.playScreenBehavior.ButtonBack, true);
 
@@ -117,7 +117,7 @@ public class StoreItemsBehaviour : MonoBehaviour
 		Globals.sp.menuAdminBehavior.TransformPanelStoreCoins.localPosition = kTools.sp.GetVector3WithCustomZ(Globals.sp.menuAdminBehavior.positionHidden, Globals.sp.menuAdminBehavior.TransformPanelStoreCoins.localPosition.z);
 		Globals.sp.menuAdminBehavior.ShowPanel(Globals.sp.menuAdminBehavior.TransformPanelStoreCoins, 
 												Globals.sp.menuAdminBehavior.positionShown, 
-												0.0f, 1f, EaseType.easeOutBack);
+												0.0f, 1f, EaseType.BackOut);
 		TheStoreCoinsBehaviour.Show();
 
 		Globals.sp.audioManager.PlayWindowIn();

@@ -84,12 +84,12 @@ namespace AlsaLix
             icon.MakePixelPerfect();
             
             float st = 0.3f;
-            Go.to(achievementPopup, st, new TweenConfig().localPosition(showLocation, false).setEaseType(EaseType.EaseOutBack));
+            Go.to(achievementPopup, st, new TweenConfig().localPosition(showLocation, false).setEaseType(EaseType.BackOut));
 
             yield return new WaitForSeconds(st + timeToShow); //wait for animation + delay
 
             st = 0.3f;
-            Go.to(achievementPopup, st, new TweenConfig().localPosition(hideLocation, false).setEaseType(EaseType.EaseInCubic));
+            Go.to(achievementPopup, st, new TweenConfig().localPosition(hideLocation, false).setEaseType(EaseType.CubicIn));
 
             yield return new WaitForSeconds(st); //wait for animation
 

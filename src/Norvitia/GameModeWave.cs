@@ -280,11 +280,11 @@ namespace Norvitia
 							labelLevelText1.Commit();
 							labelLevelText1Transform.localScale = new Vector3(0f, 0f, 0f);
 							labelLevelText1Transform.localPosition = new Vector3(0f, 0f, labelLevelText1Transform.localPosition.z);
-							lastTween = Go.to(labelLevelText1.transform, 1f, new TweenConfig().setDelay(1.0f).scale(Vector3.one, false).setEaseType(EaseType.easeOutBack));
+							lastTween = Go.to(labelLevelText1.transform, 1f, new TweenConfig().setDelay(1.0f).scale(Vector3.one, false).setEaseType(EaseType.BackOut));
 						}
 						if (timerState.IsRunning() && timerState.done)
 						{
-							lastTween = Go.to(labelLevelText1.transform, 0.7f, new TweenConfig().scale(0f, false).setEaseType(EaseType.easeInBack));
+							lastTween = Go.to(labelLevelText1.transform, 0.7f, new TweenConfig().scale(0f, false).setEaseType(EaseType.BackIn));
 							// Perfect rounds are counted per game and are reset when the start
 							// message ends.
 							Globals.sp.savegame.currentGameStats.numPerfectRounds = 0;
@@ -319,7 +319,7 @@ namespace Norvitia
 						labelLevelText1.Commit();
 						labelLevelText1Transform.localScale = new Vector3(0f, 0f, 0f);
 						labelLevelText1Transform.localPosition = new Vector3(0f, 0f, labelLevelText1Transform.localPosition.z);
-						lastTween = Go.to(labelLevelText1.transform, timer, new TweenConfig().scale(Vector3.one, false).setEaseType(EaseType.linear));
+						lastTween = Go.to(labelLevelText1.transform, timer, new TweenConfig().scale(Vector3.one, false).setEaseType(EaseType.Linear));
 
 						timer = 0.3f;
 
@@ -335,7 +335,7 @@ namespace Norvitia
 						{
 							labelLevelText1.transform.localScale = Vector3.zero;
 
-							lastTween = Go.to(imageWaveStart2.transform, timer, new TweenConfig().scale(Vector3.one, false).setEaseType(EaseType.linear));
+							lastTween = Go.to(imageWaveStart2.transform, timer, new TweenConfig().scale(Vector3.one, false).setEaseType(EaseType.Linear));
 
 							timerState.Stop();
 							timerState.Start(wait);
@@ -350,7 +350,7 @@ namespace Norvitia
 						{
 							imageWaveStart2.transform.localScale = Vector3.zero;
 
-							lastTween = Go.to(imageWaveStart1.transform, timer, new TweenConfig().scale(Vector3.one, false).setEaseType(EaseType.linear));
+							lastTween = Go.to(imageWaveStart1.transform, timer, new TweenConfig().scale(Vector3.one, false).setEaseType(EaseType.Linear));
 
 							timerState.Stop();
 							timerState.Start(wait);
@@ -545,14 +545,14 @@ namespace Norvitia
 							labelLevelText1.Commit();
 							labelLevelText1Transform.localPosition = new Vector3(0f, 0f, labelLevelText1Transform.localPosition.z);
 							labelLevelText1Transform.localScale = new Vector3(0f, 0f, 0f);
-							lastTween = Go.to(labelLevelText1.transform, 1f, new TweenConfig().scale(Vector3.one, false).setEaseType(EaseType.easeOutBack));
+							lastTween = Go.to(labelLevelText1.transform, 1f, new TweenConfig().scale(Vector3.one, false).setEaseType(EaseType.BackOut));
 						}
 					}
 					else if (stateStep == 3)
 					{
 						if (timerState.done)
 						{
-							lastTween = Go.to(labelLevelText1.transform, 0.5f, new TweenConfig().scale(0f, false).setEaseType(EaseType.easeInBack));
+							lastTween = Go.to(labelLevelText1.transform, 0.5f, new TweenConfig().scale(0f, false).setEaseType(EaseType.BackIn));
 							timerState.Stop();
 							stateStep = 4;
 						}
@@ -636,7 +636,7 @@ namespace Norvitia
 							Globals.sp.menuAdminBehavior.TransformPanelRoundOver.localScale = Vector3.zero;
 							Globals.sp.menuAdminBehavior.TransformPanelRoundOver.position = new Vector3(0, 0, Globals.sp.menuAdminBehavior.TransformPanelRoundOver.position.z);
 
-							lastTween = Go.to(Globals.sp.menuAdminBehavior.TransformPanelRoundOver, 1f, new TweenConfig().scale(new Vector3(1f, 1f, 1f), false).setEaseType(EaseType.easeOutBack));
+							lastTween = Go.to(Globals.sp.menuAdminBehavior.TransformPanelRoundOver, 1f, new TweenConfig().scale(new Vector3(1f, 1f, 1f), false).setEaseType(EaseType.BackOut));
 							spriteOneMoreRound.transform.localScale = Vector3.zero;
 
 							timerState.Stop();
@@ -703,14 +703,14 @@ namespace Norvitia
 								stateStep = 3;
 								if (roundKillCount == numZombiesInWave)
 								{
-									lastTween = Go.to(spritePerfect.transform, 0.3f, new TweenConfig().setDelay(0.3f).scale(SizeSpritePerfect, false).setEaseType(EaseType.easeOutBack));
+									lastTween = Go.to(spritePerfect.transform, 0.3f, new TweenConfig().setDelay(0.3f).scale(SizeSpritePerfect, false).setEaseType(EaseType.BackOut));
 									Globals.sp.audioManager.PlayCompletedWave();
 									Globals.sp.audioManager.PlayAudienceCheer();
 									Globals.sp.savegame.currentGameStats.numPerfectRounds++;
 								}
 								else
 								{
-									lastTween = Go.to(spritePass.transform, 0.3f, new TweenConfig().setDelay(0.3f).scale(Vector3.one, false).setEaseType(EaseType.easeOutBack));
+									lastTween = Go.to(spritePass.transform, 0.3f, new TweenConfig().setDelay(0.3f).scale(Vector3.one, false).setEaseType(EaseType.BackOut));
 									Globals.sp.audioManager.PlayCompletedWave();
 								}
 							}
@@ -782,7 +782,7 @@ namespace Norvitia
 							timerState.Stop();
 							stateStep = 5;
 
-							lastTween = Go.to(Globals.sp.menuAdminBehavior.TransformPanelRoundOver, 0.7f, new TweenConfig().scale(0f, false).setEaseType(EaseType.easeInBack));
+							lastTween = Go.to(Globals.sp.menuAdminBehavior.TransformPanelRoundOver, 0.7f, new TweenConfig().scale(0f, false).setEaseType(EaseType.BackIn));
 							timerState.Start(0.8f);
 						}
 					}
@@ -854,7 +854,7 @@ namespace Norvitia
 			stateStep = 0;
 			state = GameModeWave.WaveModeState.GameOverScreen;
 
-			lastTween = Go.to(Globals.sp.menuAdminBehavior.TransformPanelRoundOver, 0.5f, new TweenConfig().scale(0f, false).setEaseType(EaseType.linear).onComplete(WaveRoundFailedFinished));
+			lastTween = Go.to(Globals.sp.menuAdminBehavior.TransformPanelRoundOver, 0.5f, new TweenConfig().scale(0f, false).setEaseType(EaseType.Linear).onComplete(WaveRoundFailedFinished));
 
 			// The game ends with no winning zombie. The round-over panel is deactivated in
 			// WaveRoundFailedFinished after its shrink tween completes.
@@ -883,8 +883,8 @@ namespace Norvitia
 			{
 				if (zombieKillReq > 0)
 				{
-					Go.to(spriteOneMoreRound.transform, 0.7f, new TweenConfig().scale(Vector3.one, false).setEaseType(EaseType.easeOutSine).setDelay(0.5f));
-					Go.to(spriteOneMoreRound.transform, 0.7f, new TweenConfig().scale(Vector3.zero, false).setEaseType(EaseType.easeOutSine).setDelay(2.7f));
+					Go.to(spriteOneMoreRound.transform, 0.7f, new TweenConfig().scale(Vector3.one, false).setEaseType(EaseType.SineOut).setDelay(0.5f));
+					Go.to(spriteOneMoreRound.transform, 0.7f, new TweenConfig().scale(Vector3.zero, false).setEaseType(EaseType.SineOut).setDelay(2.7f));
 					stateStep = 3;
 					timerState.Stop();
 					timerState.Start(1.2f);

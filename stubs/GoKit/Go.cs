@@ -9,11 +9,11 @@ using UnityEngine;
 
 public enum EaseType
 {
-	Linear, linear,
-	SineIn, SineOut, SineInOut, EaseInSine, EaseOutSine, EaseInOutSine, easeOutSine,
-	easeInOutQuad,
-	CubicIn, EaseInCubic,
-	BackIn, BackOut, EaseInBack, EaseOutBack, easeInBack, easeOutBack
+	Linear,
+	SineIn, SineOut, SineInOut,
+	QuadInOut,
+	CubicIn,
+	BackIn, BackOut
 }
 
 public enum LoopType
