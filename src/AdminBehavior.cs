@@ -124,9 +124,9 @@ public class AdminBehavior : MonoBehaviour
 	/// </summary>
 	private void RoundOver()
 	{
-		if (AddonManager.KillsBonus25Active)
+		if (AddonManager.KillsBonus250Active)
 		{
-			AddonManager.KillsBonus25Active = false;
+			AddonManager.KillsBonus250Active = false;
 			for (int i = 0; i < KillsBonusAmount; i++)
 			{
 				RegisterZombieKill(null, ZombieKillType.KillBoost, ZombieBehavior.ZombieType.none);

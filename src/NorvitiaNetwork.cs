@@ -207,23 +207,23 @@ public class NorvitiaNetwork : MonoBehaviour
 
 	public string GetUrlAskRate()
 	{
-		string promoUrl = string.Empty;
+		string askRateUrl = string.Empty;
 		
 		switch(NorvitiaPlatform.platformType)
 		{
 		case NorvitiaPlatform.PlatformType.iPhone:
-			promoUrl = ASKRATE_URL_IPHONE;
+			askRateUrl = ASKRATE_URL_IPHONE;
 			break;
 		case NorvitiaPlatform.PlatformType.iPad:
-			promoUrl = ASKRATE_URL_IPAD;
+			askRateUrl = ASKRATE_URL_IPAD;
 			break;
 		case NorvitiaPlatform.PlatformType.GooglePlay:
 		case NorvitiaPlatform.PlatformType.Amazon:
-			promoUrl = ASKRATE_URL_ANDROID;
+			askRateUrl = ASKRATE_URL_ANDROID;
 			break;
 		}
 		
-		return promoUrl;
+		return askRateUrl;
 	}
 
 	public string GetUrlRateReview()

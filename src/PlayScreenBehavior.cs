@@ -1031,7 +1031,7 @@ public class PlayScreenBehavior : MonoBehaviour
 				break;
 		}
 		
-		bool temporarilyShowGoalsFirst = false;
+		bool crossingWon = false;
 		
 		if (itsGameOver)
 		{
@@ -1054,7 +1054,7 @@ public class PlayScreenBehavior : MonoBehaviour
 				{
 					// A Crossing round that no zombie won counts as a win, and the win label is
 					// shown.
-					temporarilyShowGoalsFirst = true;
+					crossingWon = true;
 				}
 			}
 		}
@@ -1098,7 +1098,7 @@ public class PlayScreenBehavior : MonoBehaviour
 			transformStoreButton.localScale = Vector3.zero;
 		}
 		
-		if (temporarilyShowGoalsFirst)
+		if (crossingWon)
 		{
 			labelCrossingYouWon.transform.localScale = new Vector3(50, 50, 1);
 		}

@@ -324,7 +324,7 @@ public class PlayerGoalLevel
     {
         // Returns null when the list is null or the index is at or past the end, so callers can
         // treat a finished list as having no current goal.
-        Goal temp = null;
+        Goal goal = null;
 
         if (theList != null)
         {
@@ -332,11 +332,11 @@ public class PlayerGoalLevel
             // ArgumentOutOfRangeException; only indexes at or past the end give null.
             if (theList.Count > theIndex)
             {
-                temp = theList[theIndex];
+                goal = theList[theIndex];
             }
         }
 
-        return temp;
+        return goal;
     }
 
     /// <summary>
@@ -398,27 +398,27 @@ public class PlayerGoalLevel
     /// </summary>
     public bool HaveCompletedAnyCurrentGoals()
     {
-        Goal goalList1 = GetGoalFromList(GoalList1, CurrentGoalListIndex1);
-        Goal goalList2 = GetGoalFromList(GoalList2, CurrentGoalListIndex2);
-        Goal goalList3 = GetGoalFromList(GoalList3, CurrentGoalListIndex3);
+        Goal currentGoal1 = GetGoalFromList(GoalList1, CurrentGoalListIndex1);
+        Goal currentGoal2 = GetGoalFromList(GoalList2, CurrentGoalListIndex2);
+        Goal currentGoal3 = GetGoalFromList(GoalList3, CurrentGoalListIndex3);
 		
         // A null here means that list's index has run past its last goal, which counts as not
         // completed rather than as an error.
-        if (goalList1 != null)
+        if (currentGoal1 != null)
         {
-            if(goalList1.completed)
+            if(currentGoal1.completed)
                 return true;
         }
 
-        if (goalList2 != null)
+        if (currentGoal2 != null)
         {
-            if(goalList2.completed)
+            if(currentGoal2.completed)
                 return true;
         }
 
-        if (goalList3 != null)
+        if (currentGoal3 != null)
         {
-            if(goalList3.completed)
+            if(currentGoal3.completed)
                 return true;
         }
 		

@@ -149,10 +149,10 @@ public class StoreItemsBehaviour : MonoBehaviour
 		
 		UpdateCoins();
 
-		SpringPanel spring2 = DraggablePanelStoreItems.gameObject.AddComponent(typeof(SpringPanel)) as SpringPanel;
+		SpringPanel newSpring = DraggablePanelStoreItems.gameObject.AddComponent(typeof(SpringPanel)) as SpringPanel;
         // Springs the list to y = 185, which sets where the scrolled list comes to rest.
-        spring2.target = new Vector3(0, 185, DraggablePanelStoreItems.gameObject.transform.localPosition.z);
-        spring2.enabled = true;
+        newSpring.target = new Vector3(0, 185, DraggablePanelStoreItems.gameObject.transform.localPosition.z);
+        newSpring.enabled = true;
 		
 		// Saves options only the first time the shop is visited.
 		if(Globals.sp.options.visitedShop == false)
@@ -172,10 +172,10 @@ public class StoreItemsBehaviour : MonoBehaviour
 		// Label width sets where the coin icon goes: its centre plus half its scaled width plus
 		// 30, so the icon stays just right of the number as it grows.
 		LabelPengs.text = Globals.sp.options.pengs.ToString("###,###,###0").Trim();
-		Vector3 temp = SpriteCoin.cachedTransform.localPosition;
+		Vector3 coinPosition = SpriteCoin.cachedTransform.localPosition;
 		SpriteCoin.cachedTransform.localPosition = new Vector3(LabelPengs.cachedTransform.localPosition.x + 
 																		(LabelPengs.relativeSize.x * LabelPengs.cachedTransform.localScale.x / 2.0f) + 30, 
-																		temp.y, temp.z);
+																		coinPosition.y, coinPosition.z);
 	}
 	
 	/// <summary>

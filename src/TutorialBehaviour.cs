@@ -208,10 +208,10 @@ using System;
                     tweenDiedColorIn = new Tween(LabelTutorialDied, 0.25f, new TweenConfig().colorProp("color", Color.yellow));
                     // Twelve ping-pong half cycles of 0.5 seconds take 6 seconds, plus 0.25 fading
                     // in and out, matching the 6.5 second timer.
-                    Tween t2 = new Tween(LabelTutorialDied.gameObject.transform, 0.5f, new TweenConfig().scale(Vector3.one * 1.1f).setEaseType(EaseType.SineInOut).setIterations(12, LoopType.PingPong));
+                    Tween tweenDiedScale = new Tween(LabelTutorialDied.gameObject.transform, 0.5f, new TweenConfig().scale(Vector3.one * 1.1f).setEaseType(EaseType.SineInOut).setIterations(12, LoopType.PingPong));
                     tweenDiedColorOut = new Tween(LabelTutorialDied, 0.25f, new TweenConfig().colorProp("color", new Color(1, 1, 0, 0)));
                     tweenChainDied.append(tweenDiedColorIn);
-                    tweenChainDied.append(t2);
+                    tweenChainDied.append(tweenDiedScale);
                     tweenChainDied.append(tweenDiedColorOut);
                     tweenChainDied.play();
                 }

@@ -20,7 +20,7 @@ namespace Norvitia
 		/// <summary>
 		/// Set when a round starts with the KillsBonus250 equipment selected.
 		/// </summary>
-		public static bool KillsBonus25Active;
+		public static bool KillsBonus250Active;
 		/// <summary>
 		/// Kills granted at the start of the round by a kill or wave boost.
 		/// </summary>

@@ -310,17 +310,17 @@ namespace Norvitia
                     Globals.sp.savegame.currentGameStats.equipForceField2Active = 0;
                 }
 
-                //Handle the KillsBonus25 here
+                //Handle the KillsBonus250 here
                 if (Globals.sp.savegame.addonManager.selectionManager.IsSelected(Equipment.Type.KillsBonus250))
                 {
-                    AddonManager.KillsBonus25Active = true;
+                    AddonManager.KillsBonus250Active = true;
                     // Consumed at round start, so each round that begins with this item selected
                     // uses one up, win or lose.
                     Globals.sp.savegame.addonManager.ConsumeEquipment(Equipment.Type.KillsBonus250);
                 }
                 else
                 {
-                    AddonManager.KillsBonus25Active = false;
+                    AddonManager.KillsBonus250Active = false;
                 }
             }
 
@@ -652,7 +652,6 @@ namespace Norvitia
         protected void AddRails(string name, Vector3 pos)
         {
             GameObject go;
-            GameObject go2;
             
             bool isLeft = false;
             
@@ -670,10 +669,10 @@ namespace Norvitia
 
             go.name = "Rail " + name;
             go.transform.position = pos;
-            go2 = UnityEngine.Object.Instantiate(zeb.standardTrain) as GameObject;
+            GameObject train = UnityEngine.Object.Instantiate(zeb.standardTrain) as GameObject;
 
-            go2.name = "Train " + name;
-            TrainBehavior trainBehavior = go2.GetComponent<TrainBehavior>();
+            train.name = "Train " + name;
+            TrainBehavior trainBehavior = train.GetComponent<TrainBehavior>();
             trainBehavior.SetupTrain();
 
             RailBehavior railBehavior = go.GetComponent<RailBehavior>();

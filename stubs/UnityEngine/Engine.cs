@@ -143,7 +143,7 @@ namespace UnityEngine
 	{
 		internal class PendingInvoke
 		{
-			public MonoBehaviour ownerObject;
+			public MonoBehaviour behaviour;
 			public string method;
 			public float time;
 			public int frame;
@@ -296,16 +296,16 @@ namespace UnityEngine
 
 		// ---------------- coroutines ----------------
 
-		internal static Coroutine StartCoroutine(MonoBehaviour ownerObject, IEnumerator routine)
+		internal static Coroutine StartCoroutine(MonoBehaviour behaviour, IEnumerator routine)
 		{
 			if (routine == null) return null;
-			if (!ownerObject.ownerObject.activeInScene)
+			if (!behaviour.ownerObject.activeInScene)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + ownerObject.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + behaviour.name + "' is inactive!");
 				return null;
 			}
 			Coroutine c = new Coroutine();
-			c.ownerObject = ownerObject;
+			c.behaviour = behaviour;
 			c.stack.Push(routine);
 			c.frame = Time.frameCount;
 			coroutines.Add(c);
@@ -313,11 +313,11 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour ownerObject)
+		internal static void StopCoroutines(MonoBehaviour behaviour)
 		{
 			foreach (Coroutine c in coroutines)
 			{
-				if (c.ownerObject == (object)ownerObject) c.done = true;
+				if (c.behaviour == (object)behaviour) c.done = true;
 			}
 		}
 
@@ -362,7 +362,7 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (c.done) continue;
-				if (c.ownerObject.wasDestroyed || !c.ownerObject.ownerObject.activeInScene)
+				if (c.behaviour.wasDestroyed || !c.behaviour.ownerObject.activeInScene)
 				{
 					c.done = true;
 					continue;
@@ -387,14 +387,14 @@ namespace UnityEngine
 			foreach (PendingInvoke inv in invokes.ToArray())
 			{
 				if (!invokes.Contains(inv)) continue;
-				if (inv.ownerObject.wasDestroyed)
+				if (inv.behaviour.wasDestroyed)
 				{
 					invokes.Remove(inv);
 					continue;
 				}
 				if (inv.frame >= Time.frameCount || Time.time < inv.time - 0.00001f) continue;
 				invokes.Remove(inv);
-				if (!Call(inv.ownerObject, inv.method)) Debug.LogError("Trying to Invoke method: " + inv.ownerObject.GetType().Name + "." + inv.method + " couldn't be called.");
+				if (!Call(inv.behaviour, inv.method)) Debug.LogError("Trying to Invoke method: " + inv.behaviour.GetType().Name + "." + inv.method + " couldn't be called.");
 			}
 		}
 
@@ -462,7 +462,7 @@ namespace UnityEngine
 			if (c is MonoBehaviour)
 			{
 				StopCoroutines((MonoBehaviour)c);
-				invokes.RemoveAll(i => i.ownerObject == (object)c);
+				invokes.RemoveAll(i => i.behaviour == (object)c);
 			}
 		}
 

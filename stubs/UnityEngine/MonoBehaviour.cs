@@ -18,7 +18,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			Engine.invokes.Add(new Engine.PendingInvoke { ownerObject = this, method = methodName, time = Time.time + time, frame = Time.frameCount });
+			Engine.invokes.Add(new Engine.PendingInvoke { behaviour = this, method = methodName, time = Time.time + time, frame = Time.frameCount });
 		}
 	}
 }

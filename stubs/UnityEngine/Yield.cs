@@ -21,7 +21,7 @@ namespace UnityEngine
 
 	public sealed class Coroutine
 	{
-		internal MonoBehaviour ownerObject;
+		internal MonoBehaviour behaviour;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal float waitUntil;
