@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on, where they branch. A round's score or kills that play cannot reach
+/// The game's rules, where they branch. A round's score or kills that play cannot reach
 /// in a test's time are set on the game's own statistics while the round runs.
 /// </summary>
 public class RuleTests

@@ -9,9 +9,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test for each job of the game, played through the example's scene and commands.
+/// The game played through the example's scene and commands, one test for each thing it does.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
 	[Fact]
 	public void BootShowsTheTitle()
