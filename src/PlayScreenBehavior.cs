@@ -259,7 +259,7 @@ public class PlayScreenBehavior : MonoBehaviour
 	public void InitForShowing()
 	{
 		// Goal level progress runs from 0 to 3, which this maps onto the 0 to 1 slider.
-		barRank.sliderValue = Globals.sp.savegame.playerGoalLevel.LevelProgress / 3.0f;
+		barRank.sliderValue = Globals.sp.savegame.playerGoalLevel.LevelProgress / (float)PlayerGoalLevel.NUM_GOALS_PER_LEVEL;
 		spriteTextRankProgressLabel.text = (int)(barRank.sliderValue * 100) + "%";
 	}
 	

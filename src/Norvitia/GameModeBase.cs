@@ -201,7 +201,7 @@ namespace Norvitia
         public void StartBonusItemLimitTimer()
         {
             // bonusTimeLimit is only assigned in Init for modes other than Crossing, Slaughter and
-            // mode value 0, so in those modes it keeps whatever value it last had.
+            // None, so in those modes it keeps whatever value it last had.
             bonusItemMinimumTimer.Start(bonusTimeLimit);
         }
 
@@ -291,11 +291,11 @@ namespace Norvitia
             levelTimer.Stop();
 
 
-            // Equipment and upgrades are ignored in Crossing, Slaughter and mode value 0; those
+            // Equipment and upgrades are ignored in Crossing, Slaughter and None; those
             // modes keep the forcefield state and the static values from the previous game.
             if (Globals.sp.gameMode != Globals.GameMode.Crossing &&
                 Globals.sp.gameMode != Globals.GameMode.Slaughter &&
-                (int)Globals.sp.gameMode != 0)
+                Globals.sp.gameMode != Globals.GameMode.None)
             {
                 //handle equipment
 
@@ -330,7 +330,7 @@ namespace Norvitia
 
             if (Globals.sp.gameMode != Globals.GameMode.Crossing && 
                 Globals.sp.gameMode != Globals.GameMode.Slaughter &&
-                (int)Globals.sp.gameMode != 0)
+                Globals.sp.gameMode != Globals.GameMode.None)
             {
                 //get the time limit for bonus items here,
                 //this is depending on upgradeMoreBonusItems

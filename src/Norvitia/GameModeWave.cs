@@ -939,15 +939,15 @@ namespace Norvitia
 				}
 			}
 			// Zombie type is drawn from a random roll that depends on roundNo. Rolls 1 and 2
-			// mostly give enum value 1, with an occasional 2 or 4. Any other roll gives a fast
-			// zombie.
+			// mostly give a normal zombie, with an occasional fast or shield. Any other roll gives a
+			// fast zombie.
 			int rand = kTools.sp.Random(1, roundNo);
 			switch (rand)
 			{
 			case 1:
-				return ((ZombieBehavior.ZombieType)((kTools.sp.Random(0, 3) == 0)? 2 : 1));
+				return ((kTools.sp.Random(0, 3) == 0)? ZombieBehavior.ZombieType.fast : ZombieBehavior.ZombieType.normal);
 			case 2:
-				return ((ZombieBehavior.ZombieType)((kTools.sp.Random(0, 5) == 0)? 4 : 1));
+				return ((kTools.sp.Random(0, 5) == 0)? ZombieBehavior.ZombieType.shield : ZombieBehavior.ZombieType.normal);
 			}
 
 			return (ZombieBehavior.ZombieType.fast);

@@ -17,7 +17,7 @@ namespace Norvitia
 		public static Vector3 HD_SCALE = new Vector3(0.5f, 0.5f, 1f);
 
 		/// <summary>
-		/// None must stay 0: GameModeBase.Init skips equipment and upgrades for mode value 0.
+		/// GameModeBase.Init skips equipment and upgrades for None, as for Crossing and Slaughter.
 		/// </summary>
 		public enum GameMode
 		{
