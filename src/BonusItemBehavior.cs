@@ -170,8 +170,7 @@ public class BonusItemBehavior : MonoBehaviour
             if (!Globals.sp.options.shownTutorialPowerup) {
                 rnd = 1;
             } else {
-                // Range is assumed to cover 0 to 3 so every case can be chosen; if the upper bound
-                // is exclusive, slow motion never comes up.
+                // kTools.Random includes both bounds, so each of the four cases can come up.
                 rnd = kTools.sp.Random(0, 3);
             }
 
