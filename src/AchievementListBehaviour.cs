@@ -99,7 +99,7 @@ public class AchievementListBehaviour : MonoBehaviour
                 // This is the remaining percentage, so rows closer to done sort earlier. For
                 // example, 30 of 120 gives 100 - 25 = 75. Progress past the target gives a
                 // negative number.
-                progressForSorting = 100 - (int)(((float)a.ach.GetCurrentProgress()/(float)a.ach.target)*100.0f);
+                progressForSorting = 100 - (int)(((float)a.ach.GetCurrentProgress()/a.ach.target)*100.0f);
             }
 
             if (a.LabelDescription != null)

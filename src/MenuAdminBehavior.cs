@@ -156,7 +156,7 @@ public class MenuAdminBehavior : MonoBehaviour {
         {
             TheUiRoot.automatic = true;
         }
-        else if ((float)UnityEngine.Screen.height / (float)UnityEngine.Screen.width == 0.75f)
+        else if ((float)UnityEngine.Screen.height / UnityEngine.Screen.width == 0.75f)
         {
             TheUiRoot.manualHeight = 768;
         }

@@ -809,7 +809,7 @@ public class PlayScreenBehavior : MonoBehaviour
 					// false.
 					if (Globals.sp.savegame.allGameStats.arcadeModeZombiesKilledInOneRoundNoPowerups <= totalsZombiesKilled)
 					{
-						Globals.sp.savegame.allGameStats.arcadeModeZombiesKilledInOneRoundNoPowerups = (int)totalsZombiesKilled;
+						Globals.sp.savegame.allGameStats.arcadeModeZombiesKilledInOneRoundNoPowerups = totalsZombiesKilled;
 					}
 				}
 		
@@ -844,7 +844,7 @@ public class PlayScreenBehavior : MonoBehaviour
 					{
 						// Leaderboard IDs are built from the LB_* constants with dots replaced by
 						// underscores. For example, "grp.arcade.kills" becomes "grp_arcade_kills".
-						GameCircle.submitScore((GetGameModeLeaderBoardsString() + LB_KILLS).Replace(".", "_"), (long)totalsZombiesKilled);
+						GameCircle.submitScore((GetGameModeLeaderBoardsString() + LB_KILLS).Replace(".", "_"), totalsZombiesKilled);
 					}
 				}
 				// scoreInCurrentMode was already raised to totalScore in step 5 whenever the score
@@ -861,7 +861,7 @@ public class PlayScreenBehavior : MonoBehaviour
 					
 					if (NorvitiaPlatform.platformType == NorvitiaPlatform.PlatformType.Amazon)
 					{
-						GameCircle.submitScore((GetGameModeLeaderBoardsString() + LB_SCORE).Replace(".", "_"), (long)totalScore);
+						GameCircle.submitScore((GetGameModeLeaderBoardsString() + LB_SCORE).Replace(".", "_"), totalScore);
 					}
 				}
 			}

@@ -394,8 +394,7 @@ public class StoreItemsBehaviour : MonoBehaviour
 		// this loop runs.
 		for (int i = 0; i < tr.GetChildCount(); ++i)
 		{
-			Transform t = tr.GetChild(i);
-			Destroy(t.gameObject);          
+			Destroy(tr.GetChild(i).gameObject);
 		}
 	}
 	

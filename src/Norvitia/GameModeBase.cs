@@ -245,8 +245,8 @@ namespace Norvitia
 
             float y = -42f; // this had to be decreased by 24px in new multi-res version
             // The z value is derived from y so the goal sorts in depth relative to other sprites;
-            // with y = -42 the numerator is -18, divided by the platform's original screen height.
-            zombieGoal.position = new Vector3(0, y, 2f + ((y + 24) / (float)Globals.sp.currentPlatform.OriginalScreenHeight2));
+            // with y = -42 the numerator is -18, divided by half the platform's original screen height.
+            zombieGoal.position = new Vector3(0, y, 2f + ((y + 24) / Globals.sp.currentPlatform.OriginalScreenHeight2));
             // Adjusted after the position is set, and before zombieDestination is read below, so
             // zombies target the adjusted position.
             AdjustPosition.AdjustPositionOn(zombieGoal);
@@ -678,8 +678,7 @@ namespace Norvitia
             RailBehavior railBehavior = go.GetComponent<RailBehavior>();
             railBehavior.SetupRail();
 
-            tk2dSprite texture;
-            texture = go.transform.FindChild("Rail").GetComponent<tk2dSprite>();
+            tk2dSprite texture = go.transform.FindChild("Rail").GetComponent<tk2dSprite>();
             // Rails start fully transparent and fade to white over half a second.
             texture.color = new Color(1, 1, 1, 0.0f);
 
@@ -687,8 +686,7 @@ namespace Norvitia
 
             if (isLeft)
             {
-                tk2dSprite texture2;
-                texture2 = go.transform.FindChild("Rail2").GetComponent<tk2dSprite>();
+                tk2dSprite texture2 = go.transform.FindChild("Rail2").GetComponent<tk2dSprite>();
                 texture2.color = new Color(1, 1, 1, 0.0f);
 
                 Go.to(texture2, 0.5f, new TweenConfig().colorProp("color", Color.white));

@@ -256,12 +256,12 @@ namespace Norvitia
 					{
 						// The counter ramps linearly with timer progress. For example, at 50% of a
 						// 130-kill boost it shows 65.
-						Globals.sp.savegame.currentGameStats.numZombiesKilled = (int)((float)AddonManager.KillBoostAmount * timerStartBoost.GetProgress());
+						Globals.sp.savegame.currentGameStats.numZombiesKilled = (int)(AddonManager.KillBoostAmount * timerStartBoost.GetProgress());
 						Globals.sp.scoreBehaviorKills.UpdateKillCount();
 					}
 					else
 					{
-						Globals.sp.savegame.currentGameStats.numZombiesKilled = (int)AddonManager.KillBoostAmount;
+						Globals.sp.savegame.currentGameStats.numZombiesKilled = AddonManager.KillBoostAmount;
 						Globals.sp.scoreBehaviorKills.UpdateKillCount();
 						stateStep = 0;
 						state = GameModeWave.WaveModeState.ModeStartMessage;
@@ -719,10 +719,10 @@ namespace Norvitia
 						{
 							// The "n / total" text counts up with the bar and stops changing once
 							// it passes the real kill count.
-							int num = (int)((float)numZombiesInWave * timerState.GetProgress());
-							if (num <= roundKillCount)
+							int shownKillCount = (int)(numZombiesInWave * timerState.GetProgress());
+							if (shownKillCount <= roundKillCount)
 							{
-								spriteTextNumKills.text = num.ToString("") + " / " + numZombiesInWave.ToString("");
+								spriteTextNumKills.text = shownKillCount.ToString("") + " / " + numZombiesInWave.ToString("");
 							}
 						}
 					}

@@ -13,7 +13,7 @@ public static class NGUITools
 	// A copy of the prefab as the last child of parent, keeping the prefab's local position and scale, on parent's layer.
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = (GameObject)Object.Instantiate(prefab);
+		GameObject go = Object.Instantiate(prefab);
 		Vector3 pos = go.transform.localPosition;
 		Vector3 scale = go.transform.localScale;
 		go.transform.parent = parent.transform;
